@@ -1,0 +1,14 @@
+using UnityEngine;
+
+public class HouseIndside : MonoBehaviour
+{
+    void Start()
+    {
+        
+    }
+
+    void Update()
+    {
+        
+    }
+}

@@ -1,0 +1,99 @@
+using UnityEngine;
+
+public class HuntMouseQuest : MonoBehaviour, IQuest
+{
+    #region Properties
+
+    public bool completed
+    {
+        get;
+        private set;
+    }
+
+    public int helpImageId
+    {
+        get;
+        private set;
+    }
+
+    public int curQuestProgress
+    {
+        get;
+        set;
+    }
+
+    public int neededQuestProgress
+    {
+        get;
+        set;
+    }
+
+    #endregion
+
+    #region Fields
+
+    private int[] AITarget = new int[1];
+    private int AIKilledId = 0;
+    private int[] requireComplete = new int[1];
+    private int requiredLevel;
+
+    #endregion
+
+    #region Public Methods
+
+    public void Init()
+    {
+        helpImageId = 11;
+        completed = false;
+        curQuestProgress = 0;
+        neededQuestProgress = Random.Range(1, 3);
+        Managers.windowManager.windowGame.questProgress.text = curQuestProgress + "/" + neededQuestProgress;
+        Managers.windowManager.windowGame.questName.text = LanguageScript.questNames[Managers.windowManager.windowSettings.curLanguage, helpImageId];
+    }
+    public bool IsSatisfies()
+    {
+        for (int i = 0; i < requireComplete.Length; i++)
+        {
+            if (Managers.questManager.questHelpers[requireComplete[i]].IsSatisfies())
+            {
+                return false;
+            }
+        }
+        if (Managers.playerManager.level >= requiredLevel)
+        {
+            return true;
+        }
+        return false;
+    }
+
+    public void EventAction(QuestEvent e, int value1, int value2)
+    {
+        switch (e)
+        {
+            case (QuestEvent.AI_KILLED):
+                {
+                    if (value1 == AITarget[AIKilledId])
+                    {
+                        curQuestProgress++;
+                        Managers.windowManager.windowGame.questProgress.text = curQuestProgress + "/" + neededQuestProgress;
+                        if (curQuestProgress == neededQuestProgress)
+                        {
+                            Managers.windowManager.windowGame.questProgress.text = string.Empty;
+                            Managers.playerManager.ExpGain(curQuestProgress * 40);
+                            completed = true;
+                            Managers.questManager.questSpawner.QuestCompleted(curQuestProgress * 40, true);
+                        }
+                    }
+                    break;
+                }
+        }
+    }
+
+    public void Cancel()
+    {
+        Managers.questManager.questSpawner.curQuest = null;
+        Destroy(this.gameObject);
+    }
+    #endregion
+
+}

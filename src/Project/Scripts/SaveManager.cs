@@ -1,0 +1,85 @@
+using UnityEngine;
+using System.IO;
+using System.Runtime;
+using System.Runtime.Serialization.Formatters.Binary;
+
+public class SaveManager : MonoBehaviour {
+
+	public bool dataLoadComplete;
+	public bool clearSave;
+
+	public void Init () {
+		try {
+			if(clearSave){
+				ClearSave();
+			}
+			LoadData();
+			dataLoadComplete = true;
+		}
+		catch(System.Exception e) {
+			Managers.windowManager.windowMenu.errorText.text += e.Message + " SaveManager.cs line: 20 - 23";
+		}
+	}
+
+	[System.Serializable]
+	public class SaveDataClass {
+		public ItemManager.SaveDataClass itemManagerData;
+		public ChildManager.SaveDataClass childManagerData;
+		public SeasonManager.SaveDataClass seasonManagerData;
+	}
+		
+
+	public void SaveData() {
+
+		SaveDataClass saveData = new SaveDataClass();
+		saveData.itemManagerData = Managers.itemManager.SaveData();
+		saveData.childManagerData = Managers.childManager.SaveData();
+		saveData.seasonManagerData = Managers.seasonManager.SaveData();
+
+		BinaryFormatter bf = new BinaryFormatter();
+		FileStream file = File.Open(Application.persistentDataPath + "ManagersData.dat", FileMode.Create);
+		bf.Serialize(file, saveData);
+		file.Close();
+	}
+
+	void LoadData() {
+		if (File.Exists(Application.persistentDataPath + "ManagersData.dat")) {
+			SaveDataClass loadData = new SaveDataClass();
+
+			try {
+				BinaryFormatter bf = new BinaryFormatter();
+				FileStream file = File.Open(Application.persistentDataPath + "ManagersData.dat", FileMode.Open);
+				loadData = (SaveDataClass)bf.Deserialize(file);
+				file.Close();
+			} catch(System.Exception e) {
+				Debug.Log(e.Message + " SaveManager.cs LoadData()");
+			}
+
+			Managers.itemManager.LoadData(loadData.itemManagerData);
+			Managers.childManager.LoadData(loadData.childManagerData);
+			Managers.seasonManager.LoadData(loadData.seasonManagerData);
+		} else {
+			Managers.seasonManager.LoadDataFail();
+		}
+	}
+
+	void ClearSave(){
+		if(File.Exists(Application.persistentDataPath + "ManagersData.dat")){
+			File.Delete(Application.persistentDataPath + "ManagersData.dat");
+		}
+	}
+
+	void OnApplicationQuit() {
+		if(dataLoadComplete){
+			SaveData();
+		}
+	}
+
+	void OnApplicationPause(bool pauseStatus){
+
+		if(dataLoadComplete){
+			SaveData();
+		}
+	}
+
+}
