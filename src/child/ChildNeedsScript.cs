@@ -17,6 +17,12 @@ public class ChildNeedsScript : MonoBehaviour
 		DRINK
 	}
 	
+	// The child's stages as ChildManager.childStage counts them.
+	public static class ChildStage
+	{
+		public const int CHILD = 1;
+	}
+	
 	public ChildNeed curNeed = ChildNeed.NONE;
 	public float[] childNeedChance;
 	public float childNeedPause = 2.0f;

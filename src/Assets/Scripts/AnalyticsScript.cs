@@ -36,6 +36,7 @@ public class AnalyticsScript : MonoBehaviour
     
     void Start()
     {
+        StartCoroutine(CounterFps());
         if (File.Exists(Application.persistentDataPath + "analyticsData.dat"))
         {
             AnalyticsData data = new AnalyticsData();

@@ -439,10 +439,10 @@ namespace bradaTia
                 {
                     if (msg == null)
                     {
-                        jo.Callmsg(methodName);  
+                        jo.Call(methodName);  
                     }else
                     {
-                        jo.Callmsg(methodName, msg);
+                        jo.Call(methodName, msg);
                     }
                 }
 				

@@ -170,6 +170,7 @@ public class PlayerMove : MonoBehaviour
 
             if (wingsOnCooldown >= wingsOnInterval && !wingsObj.activeSelf)
             {
+				OpenWings();
 			}
             else
             {

@@ -107,8 +107,8 @@ public class WindowStore : MonoBehaviour, IWindow {
 
 
 		if (Managers.windowManager.levelName != "Menu" && Managers.windowManager.levelName != "Preload") {
-			Managers.playerManager.EquipSkin(curSkinSelected, equipSkin: false);
-			Managers.playerManager.EquipSkin(curSkinShowed, equipSkin: true);
+			Managers.playerManager.EquipSkin(curSkinSelected, equipOn: false);
+			Managers.playerManager.EquipSkin(curSkinShowed, equipOn: true);
 		}
 		curSkinSelected = curSkinShowed;
 		UpdateSkinState();

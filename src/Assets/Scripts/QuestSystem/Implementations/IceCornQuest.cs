@@ -23,7 +23,7 @@ public class IceCornQuest : MonoBehaviour, IQuest
     public bool IsSatisfies()
     {
         if(Managers.questManager.questHelpers[requireComplete[0]].IsSatisfies() == false &&
-            Managers.seasonManager.curSeason != SeasonManager.Season.AUTUM && 
+            Managers.seasonManager.curSeason != SeasonManager.Season.SUMMER && 
             Managers.itemManager.curIceCorns < Managers.itemManager.maxIceCorns &&
             Managers.playerManager.gpScript.authenticated &&
             Managers.playerManager.achieveScript.achieves != null && 

@@ -19,7 +19,7 @@ public class WinterPrepareQuest : MonoBehaviour, IQuest
     public bool IsSatisfies()
     {
         if(Managers.questManager.questHelpers[0].IsSatisfies() == false && 
-            Managers.seasonManager.curSeason_Cooldown_Mins / Managers.seasonManager.season_Interval_Min[(int)Managers.seasonManager.curSeason] >= 0.8f && Managers.seasonManager.curSeason == SeasonManager.Season.AUTUM &&
+            Managers.seasonManager.curSeason_Cooldown_Mins / Managers.seasonManager.season_Interval_Min[(int)Managers.seasonManager.curSeason] >= 0.8f && Managers.seasonManager.curSeason == SeasonManager.Season.SUMMER &&
             Managers.playerManager.house.curFood < (Managers.playerManager.house.maxFood / 2))
         {
             return true;

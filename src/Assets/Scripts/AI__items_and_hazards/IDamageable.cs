@@ -1,0 +1,5 @@
+// Something the player's attack can hurt.
+public interface IDamageable
+{
+    void Damage(int amount);
+}

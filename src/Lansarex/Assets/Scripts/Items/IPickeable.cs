@@ -1,0 +1,4 @@
+// Marks what the squirrel can pick up and carry.
+public interface IPickeable
+{
+}
