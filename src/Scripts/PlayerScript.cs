@@ -598,7 +598,7 @@ public class PlayerScript : MonoBehaviour
                     Managers.windowManager.eatButton.interactable = false;
                 }
 
-                if (Managers.childManager.child != null && (Managers.childManager.state == ChildScript.ChildState.FIND_FOOD || Managers.childManager.state == ChildScript.ChildState.IDLE))
+                if (Managers.childManager.child != null && (Managers.childManager.state == ChildScript.ChildState.FOLLOWING || Managers.childManager.state == ChildScript.ChildState.IDLE))
                 {
                     if ((Managers.childManager.child.curFood == pickedItem && picked) || (Managers.childManager.child.curFood != null && !Managers.childManager.child.curFood.respawned))
                     {
