@@ -4,7 +4,7 @@ public enum QuestEvent
     HOUSE_ENTER,
     DROP_IN_HOUSE,
     FOOD_EATED,
-    EAT,
+    EAT = FOOD_EATED, // Hungry's name for it
     SLEEPED,
     WATER_DRINKED,
     AI_KILLED,
