@@ -1,0 +1,31 @@
+// Stand-in for Unity's Color (UnityEngine): an RGBA colour value.
+using System;
+
+namespace UnityEngine
+{
+    [Serializable]
+    public struct Color
+    {
+        public float r;
+        public float g;
+        public float b;
+        public float a;
+
+        public Color(float r, float g, float b, float a)
+        {
+            this.r = r;
+            this.g = g;
+            this.b = b;
+            this.a = a;
+        }
+
+        public Color(float r, float g, float b) : this(r, g, b, 1f)
+        {
+        }
+
+        public static Color white => new Color(1f, 1f, 1f, 1f);
+        public static Color red => new Color(1f, 0f, 0f, 1f);
+
+        public override string ToString() => string.Format("RGBA({0:F3}, {1:F3}, {2:F3}, {3:F3})", r, g, b, a);
+    }
+}

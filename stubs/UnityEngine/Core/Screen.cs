@@ -1,0 +1,35 @@
+// Stand-in for Unity's Screen, QualitySettings and RenderSettings (UnityEngine): a fixed 1920x1080 screen and settings kept as values.
+namespace UnityEngine
+{
+    public struct Resolution
+    {
+        public int width { get; set; }
+        public int height { get; set; }
+    }
+
+    public enum ScreenOrientation
+    {
+        Portrait = 1,
+        LandscapeLeft = 3
+    }
+
+    public static class Screen
+    {
+        public static int width => 1920;
+        public static int height => 1080;
+        public static Resolution currentResolution => new Resolution { width = width, height = height };
+        public static ScreenOrientation orientation = ScreenOrientation.LandscapeLeft;
+    }
+
+    public static class QualitySettings
+    {
+        public static float lodBias = 1f;
+        public static int masterTextureLimit;
+    }
+
+    public static class RenderSettings
+    {
+        public static float fogStartDistance;
+        public static float fogEndDistance = 300f;
+    }
+}
