@@ -115,8 +115,9 @@ public class ChildManager : MonoBehaviour {
 		}
 	}
 
+	// A grown child (stage 3) is gone: the house no longer seats it in the nest.
 	public void ChangeState(ChildScript.ChildState new_state) {
-		if(child != null){
+		if(child != null && childStage < 3){
 			child.ChangeState(new_state);
 		}
 	}
@@ -154,9 +155,13 @@ public class ChildManager : MonoBehaviour {
 	// Grown: the screen blocks while the child leaves for good.
 	IEnumerator Release() {
 		Managers.windowManager.windowGame.ChildRelease();
-		ChangeState(ChildScript.ChildState.RELEASE);
+		if(child != null){
+			child.ChangeState(ChildScript.ChildState.RELEASE);
+		}
 		yield return new WaitForSeconds(releaseTime);
-		ChangeState(ChildScript.ChildState.DISABLED);
+		if(child != null){
+			child.ChangeState(ChildScript.ChildState.DISABLED);
+		}
 		Managers.windowManager.windowGame.ChildReleaseEnd();
 	}
 
