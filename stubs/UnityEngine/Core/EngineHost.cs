@@ -56,7 +56,7 @@ namespace UnityEngine
         // Set by Application.Quit().
         public static bool QuitRequested { get; internal set; }
 
-        // Forgets every object (no OnDestroy), the active scene and sceneLoaded handlers; time back to 0, timeScale 1;
+        // Destroys every object (with OnDestroy), forgets the active scene and sceneLoaded handlers; time back to 0, timeScale 1;
         // keys up; PlayerPrefs read again from disk; the other stand-ins' state reset. Registered scenes stay.
         public static void Reset()
         {

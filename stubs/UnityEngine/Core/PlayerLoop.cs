@@ -370,9 +370,16 @@ namespace UnityEngine
             }
         }
 
-        // Forgets every object at once (no messages), and the loop's time.
+        // Destroys every object (OnDestroy, so listeners unsubscribe), then forgets them and the loop's time.
         internal static void Reset()
         {
+            foreach (GameObject go in objects.ToArray())
+            {
+                if (!go.destroyed && go.transform.parent == null)
+                {
+                    DestroyNow(go);
+                }
+            }
             foreach (Component c in components)
             {
                 c.destroyed = true;
