@@ -153,6 +153,7 @@ public static class LevelScenes
             GameObject floor = Child(inside, "Floor");
             floor.layer = GroundLayer;
             Box(floor, new Vector3(10, 1, 10), new Vector3(0, -0.5f, 0), false);
+            Walls(inside, 10, 3);
             house.houseEnter = Child(inside, "HouseEnter");
             GameObject exit = Child(inside, "ExitHole");
             Box(exit, new Vector3(1.5f, 2, 1.5f), new Vector3(0, 1, 0), true);
@@ -181,6 +182,18 @@ public static class LevelScenes
             Set(house, "kidObj", Family(inside, "Kid", new Vector3(3, 0, 1.5f), winter));
         }
         return root;
+    }
+
+    // Four solid walls around a square floor of the given size centred on the parent.
+    static void Walls(GameObject parent, float size, float height)
+    {
+        float h = size / 2;
+        Vector3[] centers = { new Vector3(h, 0, 0), new Vector3(-h, 0, 0), new Vector3(0, 0, h), new Vector3(0, 0, -h) };
+        for (int i = 0; i < centers.Length; i++)
+        {
+            Vector3 boxSize = i < 2 ? new Vector3(0.5f, height, size) : new Vector3(size, height, 0.5f);
+            Box(Child(parent, "Wall" + i, centers[i]), boxSize, new Vector3(0, height / 2, 0), false);
+        }
     }
 
     // A wife or kid inside a house (inactive until the family is there): animator, body, heart icon,
@@ -231,6 +244,8 @@ public static class LevelScenes
         item.quality = quality;
         item.points = points;
         item.isFood = id != ItemScript.ItemResource.BRANCH;
+        // Few items here: each one is there at the start and comes back spawnInterval after it was taken.
+        item.spawnChance = 1f;
         return item;
     }
 
@@ -356,7 +371,8 @@ public static class LevelScenes
         return go;
     }
 
-    // A second camera gliding from start to end while looking at a point (off until LerpCamera.Play).
+    // A second camera gliding from start to end while looking at a point (off until LerpCamera.Play). Tagged
+    // MainCamera too, so Camera.main (billboards, sounds) is this one while it plays and the player's is off.
     static void LerpCamera()
     {
         GameObject path = Root("LerpPath", Vector3.zero);
@@ -366,6 +382,7 @@ public static class LevelScenes
         path.SetActive(true);
 
         GameObject go = Root("LerpCamera", start.position);
+        go.tag = "MainCamera";
         go.AddComponent<Camera>().enabled = false;
         LerpCamera lerp = Add<LerpCamera>(go);
         lerp.startPos = start;
