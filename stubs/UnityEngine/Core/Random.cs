@@ -3,7 +3,13 @@ namespace UnityEngine
 {
     public static class Random
     {
-        static readonly System.Random rng = new System.Random();
+        static System.Random rng = new System.Random();
+
+        // Starts the generator again from a seed (tests use it for repeatable runs).
+        public static void InitState(int seed)
+        {
+            rng = new System.Random(seed);
+        }
 
         // Integer range: max is exclusive (returns min when max <= min).
         public static int Range(int min, int max)

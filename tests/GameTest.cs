@@ -1,0 +1,89 @@
+// Test base: boots the game on the host's scenes with its own save folder, as a player starts it,
+// and keeps what the game logged so a test can check that no script threw.
+using System;
+using System.IO;
+using System.Threading;
+using System.Reflection;
+using UnityEngine;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+public abstract class GameTest : IDisposable
+{
+    static readonly object consoleLock = new object();
+    readonly TextWriter originalOut;
+    readonly StringWriter log = new StringWriter();
+    protected readonly string dataPath;
+
+    protected GameTest()
+    {
+        dataPath = Path.Combine(Path.GetTempPath(), "squirrel-tests", Guid.NewGuid().ToString("N")) + Path.DirectorySeparatorChar;
+        Directory.CreateDirectory(dataPath);
+        Monitor.Enter(consoleLock);
+        originalOut = Console.Out;
+        Console.SetOut(log);
+    }
+
+    public void Dispose()
+    {
+        Console.SetOut(originalOut);
+        Monitor.Exit(consoleLock);
+        try
+        {
+            Directory.Delete(dataPath, true);
+        }
+        catch (IOException)
+        {
+        }
+    }
+
+    // What the game printed so far.
+    protected string Log => log.ToString();
+
+    // Starts the game into the menu, with a repeatable random generator; Purchaser's static store
+    // (kept by the real game for the process's life) is forgotten so each test starts the store afresh.
+    protected void Boot()
+    {
+        UnityEngine.Random.InitState(1);
+        typeof(Purchaser).GetField("m_StoreController", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
+        typeof(Purchaser).GetField("m_StoreExtensionProvider", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
+        Assert.True(GameHost.Boot(dataPath), "the menu did not open");
+    }
+
+    // Boots, then plays the season's scene from the menu as a player does, and resumes after loading.
+    protected void Play()
+    {
+        Boot();
+        GameHost.Click("WindowMenu.BackClose");
+        Wait(3);
+        GameHost.Click("WindowLoading.BackClose");
+        Wait(0.5f);
+    }
+
+    protected static void Wait(float seconds)
+    {
+        GameHost.Wait(seconds);
+    }
+
+    // Fails when a script threw (the engine logs exceptions instead of stopping the loop).
+    protected void AssertNoExceptions()
+    {
+        Assert.DoesNotContain("Exception:", Log);
+    }
+
+    protected static PlayerManager Player => Managers.playerManager;
+
+    // Moves the squirrel to a point (as walking there would) and lets the physics see it.
+    protected static void Teleport(Vector3 position)
+    {
+        Player.playerScript.transform.position = position;
+        Wait(0.1f);
+    }
+
+    // Reads a private field the inspector would show.
+    protected static T Field<T>(object target, string name)
+    {
+        return (T)target.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Instance).GetValue(target);
+    }
+}
