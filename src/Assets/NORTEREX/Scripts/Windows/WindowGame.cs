@@ -685,8 +685,8 @@ public class WindowGame : MonoBehaviour, IWindow
     {
         if (gameObject.activeSelf)
         {
-            levelUpPanel.GetComponentInChildren<Text>().text = string.Format(LanguageScript.dynamicTexts[Managers.windowManager.windowSettings.curLanguage, 11], Managers.playerManager.level);
             levelUpPanel.SetActive(true);
+            levelUpPanel.GetComponentInChildren<Text>().text = string.Format(LanguageScript.dynamicTexts[Managers.windowManager.windowSettings.curLanguage, 11], Managers.playerManager.level);
             levelUpAnim.clip.SampleAnimation(levelUpAnim.gameObject, 0);
             levelUpAnim.Play();
             StartCoroutine(LevelUpState());
