@@ -26,16 +26,20 @@ public class CallAndroidHelper : MonoSingleton<CallAndroidHelper>
     GameObject privacyButton;
 
     // The privacy policy button to copy into a menu: a RectTransform with a Button, made on first use.
+    // Like a prefab it is not part of the scene: it waits under an inactive holder.
     public GameObject privacyBtPrefab
     {
         get
         {
             if (privacyButton == null)
             {
+                GameObject holder = new GameObject("Prefabs");
+                holder.SetActive(false);
+                holder.transform.SetParent(transform, false);
                 privacyButton = new GameObject("PrivacyPolicyButton");
                 privacyButton.AddComponent<RectTransform>();
                 privacyButton.AddComponent<Button>();
-                privacyButton.transform.SetParent(transform, false);
+                privacyButton.transform.SetParent(holder.transform, false);
             }
             return privacyButton;
         }
