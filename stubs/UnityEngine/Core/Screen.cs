@@ -25,11 +25,23 @@ namespace UnityEngine
     {
         public static float lodBias = 1f;
         public static int masterTextureLimit;
+
+        internal static void Reset()
+        {
+            lodBias = 1f;
+            masterTextureLimit = 0;
+        }
     }
 
     public static class RenderSettings
     {
         public static float fogStartDistance;
         public static float fogEndDistance = 300f;
+
+        internal static void Reset()
+        {
+            fogStartDistance = 0f;
+            fogEndDistance = 300f;
+        }
     }
 }
