@@ -122,6 +122,11 @@ namespace UnityEngine
         {
             var c = (Component)Activator.CreateInstance(componentType, true);
             AttachComponent(c);
+            // As Unity's [RequireComponent(typeof(RectTransform))] on UI graphics: the Transform becomes a RectTransform at once.
+            if (c is UI.Graphic && !(transform is RectTransform))
+            {
+                AttachComponent(new RectTransform());
+            }
             if (c is Behaviour b && activeHierarchy)
             {
                 PlayerLoop.Activate(b);
