@@ -157,25 +157,29 @@ public class MenuTests : GameTest
     static GameObject AdWindow => Managers.windowManager.windowAdObject;
     static GameObject GameWindow => Managers.windowManager.windowGameObject;
 
-    // Walks into house 0 and lies down in its nest (the special button there sleeps).
-    static void SleepInTheNest()
+    // An ad is due (AdScript's timer ran out; the rewarded video too if asked); the squirrel walks into
+    // house 0 and sleeps in its nest; the sleep's block screen passes.
+    void SleepIntoAnAdBreak(bool rewardedDue = false)
     {
+        Play();
+        Ads.adPause = true;
+        if (rewardedDue)
+        {
+            Ads.rewardedStartTimer = 1;
+        }
         Teleport(new Vector3(0, 0, 10));
         GameHost.Click("WindowGame.SpecialButton");
         Wait(0.1f);
         Teleport(new Vector3(0, -30, 13));
         GameHost.Click("WindowGame.SpecialButton");
+        Wait(5.5f);
     }
 
-    // Job 20: an ad is due (AdScript's timer ran out); after the sleep's block screen the ad window counts
-    // down its two minutes, then the game comes back.
+    // Job 20: after the sleep the ad window counts down its two minutes, then the game comes back.
     [Fact]
     public void TheAdBreakAfterSleepCountsDownThenReturnsToTheGame()
     {
-        Play();
-        Ads.adPause = true;
-        SleepInTheNest();
-        Wait(5.5f);
+        SleepIntoAnAdBreak();
         Assert.True(AdWindow.activeSelf);
         Assert.False(GameWindow.activeSelf);
         Assert.Matches(@"^(2:0|1:5\d)$", Text("WindowAd/AdTime"));
@@ -217,11 +221,7 @@ public class MenuTests : GameTest
     [Fact]
     public void TheRewardedVideoPaysOnlyWhenWatched()
     {
-        Play();
-        Ads.adPause = true;
-        Ads.rewardedStartTimer = 1;
-        SleepInTheNest();
-        Wait(5.5f);
+        SleepIntoAnAdBreak(rewardedDue: true);
         Assert.Contains("button WindowAd/RewardedAdsPanel/WatchAdButton", GameHost.Screen());
         GameHost.Click("AdScript.AdShow");
         Wait(1);
@@ -229,6 +229,23 @@ public class MenuTests : GameTest
 
         Assert.True(CallAndroidHelper.WatchVideoForTest());
         Assert.Equal((20, 2), (Player.houses[0].curFood, Player.level));
+        AssertNoExceptions();
+    }
+
+    // The rewarded video watched in the ad break should leave the game running, so the break still ends.
+    // It does not: AdShow marks it as the menu's rewarded video (isRewardedAd = true, AdScript.cs:142), whose
+    // reward sets Time.timeScale = 0 (AdScript.cs:304); AdScript.BlockScreen then waits forever on
+    // WaitForSeconds(1) and the ad window never closes.
+    [Fact(Skip = "first-commit bug: after the rewarded video in the ad break Time.timeScale stays 0 and the break never ends (AdScript.cs:142, 304)")]
+    public void AfterTheRewardedVideoTheAdBreakStillEnds()
+    {
+        SleepIntoAnAdBreak(rewardedDue: true);
+        GameHost.Click("AdScript.AdShow");
+        CallAndroidHelper.WatchVideoForTest();
+        Ads.startPauseSystemTime -= (long)Ads.blockInterval;
+        Wait(1.5f);
+        Assert.Equal(1, Time.timeScale);
+        Assert.False(AdWindow.activeSelf);
         AssertNoExceptions();
     }
 }
