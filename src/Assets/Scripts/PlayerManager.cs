@@ -868,7 +868,7 @@ public class PlayerManager : MonoBehaviour
                     if (loadedData.houses[loadedData.lastHouseId].curFood - temp >= 0)
                     {
                         loadedData.houses[loadedData.lastHouseId].curFood -= temp;
-
+                        temp = 0;
                     }
                     else
                     {
@@ -901,6 +901,7 @@ public class PlayerManager : MonoBehaviour
                     if (house.curFood - temp >= 0)
                     {
                         house.curFood -= temp;
+                        temp = 0;
                     }
                     else
                     {
