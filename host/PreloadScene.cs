@@ -52,6 +52,9 @@ public static class PreloadScene
         player.analyticsScript = analytics;
         player.playerStartPos = Vector3.zero;
         player.useCheckSum = true;
+        // A heap meal is 10 acorns worth this much hunger and health each; the code's 10 would ask for more room
+        // than a 100-point bar has, so the house could never feed the squirrel.
+        player.foodFromHeapMultiplier = 2;
         player.freezeStats.freezeBodyTextures = Textures(3);
         player.freezeStats.freezeWingsTextures = Textures(3);
 

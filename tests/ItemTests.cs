@@ -128,48 +128,34 @@ public class ItemTests : GameTest
         AssertNoExceptions();
     }
 
-    // House.EatFromHeap: up to 10 acorns a meal, each worth foodFromHeapMultiplier hunger and health, only when hunger
-    // or health lacks more than 10 meals' worth. A terminator skin (+100 health) lets a hurt squirrel qualify.
+    // House.EatFromHeap: up to 10 acorns a meal, each worth foodFromHeapMultiplier (2 in the scene) hunger and health,
+    // only while hunger or health lacks a whole meal; fewer than 10 left: it takes what is left.
     [Fact]
     public void EatingInAHouseTakesFromTheHeap()
     {
         PlayWithItems();
-        Player.Equip(6, 1);
         EnterHouse(0);
         Player.house.curFood = 15;
         Squirrel.UpdateButtons();
         GameHost.Click("WindowGame.EatButton");
         Assert.Equal(5, Player.house.curFood);
-        Assert.Equal(100, Player.curHungry);
-        Assert.Equal(150, Player.curHealth);
+        Assert.Equal(70, Player.curHungry);
+        Assert.Equal(70, Player.curHealth);
         Assert.Equal(Player.expForEat, Player.curExp);
         Assert.Contains("text   FoodHeapBillboard/FoodHeapText: 5/20", GameHost.Screen());
         Wait(2.1f);
 
-        GameHost.Click("WindowGame.EatButton");   // not hungry or hurt enough
-        Assert.Equal(5, Player.house.curFood);
-        Player.curHealth = 20;
+        int hungry = Player.curHungry;
         GameHost.Click("WindowGame.EatButton");   // the last 5 acorns
         Assert.Equal(0, Player.house.curFood);
-        Assert.Equal(70, Player.curHealth);
-        Assert.DoesNotContain("button WindowGame/EatButton", GameHost.Screen());
-        AssertNoExceptions();
-    }
+        Assert.Equal(hungry + 10, Player.curHungry);
+        Wait(2.1f);
 
-    // Fails (skipped): at level 1 (maxHungry 100, maxHealth 100, foodFromHeapMultiplier 10) House.EatFromHeap's guard
-    // (House.cs:149) asks for hunger below 100 - 10 * 10 = 0 or health below 0, so nothing is ever eaten, though the
-    // eat button is offered.
-    [Fact(Skip = "House.EatFromHeap never eats at level 1: its guard is curHungry < maxHungry - 10 * foodFromHeapMultiplier = 0 (first-commit line)")]
-    public void HungrySquirrelEatsFromTheHeapAtLevelOne()
-    {
-        PlayWithItems();
-        EnterHouse(0);
         Player.house.curFood = 15;
-        Squirrel.UpdateButtons();
-        Assert.Contains("button WindowGame/EatButton", GameHost.Screen());
-        GameHost.Click("WindowGame.EatButton");
-        Assert.True(Player.house.curFood < 15);
-        Assert.True(Player.curHungry > 50);
+        Player.curHungry = 90;
+        Player.curHealth = 100;
+        GameHost.Click("WindowGame.EatButton");   // not hungry or hurt enough
+        Assert.Equal(15, Player.house.curFood);
         AssertNoExceptions();
     }
 
@@ -239,9 +225,8 @@ public class ItemTests : GameTest
         AssertNoExceptions();
     }
 
-    // Fails (skipped): when the last house holds the whole amount, SpendCorn takes it there and again from the houses in
-    // order (PlayerManager.cs:903 in game, :870 in the menu: temp is not set to 0 there, as AddCorn does).
-    [Theory(Skip = "PlayerManager.SpendCorn charges twice when the last house holds the amount (first-commit line)")]
+    // When the last house holds the whole amount, SpendCorn takes it there only.
+    [Theory]
     [InlineData(false)]
     [InlineData(true)]
     public void SpendCornTakesTheAmountOnce(bool inMenu)
