@@ -192,6 +192,8 @@ public static class PreloadScene
         freeze.alarmAnimation = Animation(Child(freeze.gameObject, "FreezeAlarm"), 1f);
         Set(game, "freezeBar", freeze);
         game.childBarOutside = Bar(go, "ChildBarOutside", "ChildProgress", false);
+        game.childBarOutside.mainFillImage.fillAmount = 0;   // WindowGame only ever raises this bar
+        game.childBarOutside.animFillImage.fillAmount = 0;
 
         wm.enemyHealthBarObj = Child(go, "EnemyBar", false);
         game.enemyHealthBar = Image(wm.enemyHealthBarObj, "EnemyHealthBar", true);
