@@ -1,6 +1,5 @@
 // Stand-in for Unity IAP (UnityEngine.Purchasing): the store lists the configured products but answers every
-// purchase unpaid (OnPurchaseFailed, PaymentDeclined). Only a test's own call to
-// UnityPurchasing.CompletePurchaseForTest makes a purchase succeed.
+// purchase unpaid (OnPurchaseFailed, PaymentDeclined).
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -9,65 +8,49 @@ namespace UnityEngine.Purchasing
 {
     public enum ProductType
     {
-        Consumable,
-        NonConsumable,
-        Subscription
+        NonConsumable
     }
 
     public enum PurchaseProcessingResult
     {
-        Complete,
-        Pending
+        Complete
     }
 
     public enum PurchaseFailureReason
     {
-        PurchasingUnavailable,
-        ExistingPurchasePending,
-        ProductUnavailable,
-        SignatureInvalid,
-        UserCancelled,
-        PaymentDeclined,
-        DuplicateTransaction,
-        Unknown
+        PaymentDeclined
     }
 
+    // The store never fails to start here, so no reason is ever given.
     public enum InitializationFailureReason
     {
-        PurchasingUnavailable,
-        NoProductsAvailable,
-        AppNotKnown
     }
 
     public class ProductDefinition
     {
-        public string id { get; private set; }
-        public string storeSpecificId { get; private set; }
-        public ProductType type { get; private set; }
+        public string id { get; }
+        public string storeSpecificId => id;
 
-        public ProductDefinition(string id, ProductType type)
+        internal ProductDefinition(string id)
         {
             this.id = id;
-            storeSpecificId = id;
-            this.type = type;
         }
     }
 
     public class Product
     {
-        public ProductDefinition definition { get; private set; }
-        public bool availableToPurchase { get; private set; }
+        public ProductDefinition definition { get; }
+        public bool availableToPurchase => true;
 
         internal Product(ProductDefinition definition)
         {
             this.definition = definition;
-            availableToPurchase = true;
         }
     }
 
     public class ProductCollection
     {
-        public Product[] all { get; private set; }
+        public Product[] all { get; }
 
         internal ProductCollection(Product[] all)
         {
@@ -80,14 +63,10 @@ namespace UnityEngine.Purchasing
         }
     }
 
+    // Nothing is ever paid here, so the store never makes one.
     public class PurchaseEventArgs
     {
-        public Product purchasedProduct { get; private set; }
-
-        internal PurchaseEventArgs(Product purchasedProduct)
-        {
-            this.purchasedProduct = purchasedProduct;
-        }
+        public Product purchasedProduct { get; }
     }
 
     public interface IStoreListener
@@ -144,7 +123,7 @@ namespace UnityEngine.Purchasing
         public ConfigurationBuilder AddProduct(string id, ProductType type)
         {
             products.RemoveAll(p => p.id == id);
-            products.Add(new ProductDefinition(id, type));
+            products.Add(new ProductDefinition(id));
             return this;
         }
     }
@@ -152,54 +131,24 @@ namespace UnityEngine.Purchasing
     public static class UnityPurchasing
     {
         static IStoreListener listener;
-        static Store store;
 
         public static void Initialize(IStoreListener storeListener, ConfigurationBuilder builder)
         {
             listener = storeListener;
-            store = new Store(builder.products.Select(d => new Product(d)).ToArray());
+            var store = new Store(builder.products.Select(d => new Product(d)).ToArray());
             Debug.Log("UnityPurchasing: store ready with " + store.products.all.Length + " products (purchases stay unpaid)");
             listener.OnInitialized(store, store);
         }
 
-        // TEST ONLY (not Unity API, never called by the game): the store reports the product as paid,
-        // through the listener's ProcessPurchase.
-        public static PurchaseProcessingResult CompletePurchaseForTest(string productId)
-        {
-            IStoreListener target = Listener();
-            if (target == null)
-            {
-                throw new InvalidOperationException("No IStoreListener to complete a purchase for.");
-            }
-            Product product = store == null ? null : store.products.WithID(productId);
-            if (product == null)
-            {
-                product = new Product(new ProductDefinition(productId, ProductType.NonConsumable));
-            }
-            return target.ProcessPurchase(new PurchaseEventArgs(product));
-        }
-
-        // Not Unity API: forgets the listener and the store.
+        // Not Unity API: forgets the listener.
         public static void ResetForTest()
         {
             listener = null;
-            store = null;
-        }
-
-        // The listener given to Initialize, or, once that one is destroyed, a live component that listens.
-        static IStoreListener Listener()
-        {
-            bool destroyed = listener is UnityEngine.Object unityObject && unityObject == null;
-            if (listener != null && !destroyed)
-            {
-                return listener;
-            }
-            return UnityEngine.Object.LiveComponents<IStoreListener>().FirstOrDefault();
         }
 
         class Store : IStoreController, IExtensionProvider, IAppleExtensions
         {
-            public ProductCollection products { get; private set; }
+            public ProductCollection products { get; }
 
             public Store(Product[] all)
             {
@@ -209,11 +158,7 @@ namespace UnityEngine.Purchasing
             public void InitiatePurchase(Product product)
             {
                 Debug.Log("UnityPurchasing: '" + product.definition.id + "' not paid");
-                IStoreListener target = Listener();
-                if (target != null)
-                {
-                    target.OnPurchaseFailed(product, PurchaseFailureReason.PaymentDeclined);
-                }
+                listener.OnPurchaseFailed(product, PurchaseFailureReason.PaymentDeclined);
             }
 
             public T GetExtension<T>() where T : IStoreExtension
@@ -224,10 +169,7 @@ namespace UnityEngine.Purchasing
             // Nothing was ever paid, so there is nothing to restore.
             public void RestoreTransactions(Action<bool> callback)
             {
-                if (callback != null)
-                {
-                    callback(true);
-                }
+                callback(true);
             }
         }
     }
