@@ -20,27 +20,20 @@ namespace UnityEngine
         public static IReadOnlyDictionary<string, long> ReportedScores { get { return scores; } }
 
         // Not Unity API: the reported achievements, by achievement id.
-        public static IReadOnlyDictionary<string, IAchievement> ReportedAchievements
-        {
-            get { return achievements.ToDictionary(pair => pair.Key, pair => (IAchievement)pair.Value); }
-        }
+        public static IReadOnlyDictionary<string, Achievement> ReportedAchievements { get { return achievements; } }
 
         public static void ReportScore(long score, string board, Action<bool> callback)
         {
             bool success = user.authenticated;
             if (success)
             {
-                long best;
-                if (!scores.TryGetValue(board, out best) || score > best)
+                if (!scores.TryGetValue(board, out long best) || score > best)
                 {
                     scores[board] = score;
                 }
             }
             Debug.Log("Social.ReportScore " + board + " = " + score + (success ? "" : " (not signed in)"));
-            if (callback != null)
-            {
-                callback(success);
-            }
+            callback(success);
         }
 
         // Progress is a percentage (100 completes it) and never goes down, as on Google Play.
@@ -49,8 +42,7 @@ namespace UnityEngine
             bool success = user.authenticated;
             if (success)
             {
-                Achievement achievement;
-                if (!achievements.TryGetValue(achievementID, out achievement))
+                if (!achievements.TryGetValue(achievementID, out Achievement achievement))
                 {
                     achievement = new Achievement(achievementID, 0);
                     achievements[achievementID] = achievement;
@@ -58,10 +50,7 @@ namespace UnityEngine
                 achievement.percentCompleted = Math.Max(achievement.percentCompleted, progress);
             }
             Debug.Log("Social.ReportProgress " + achievementID + " = " + progress + (success ? "" : " (not signed in)"));
-            if (callback != null)
-            {
-                callback(success);
-            }
+            callback(success);
         }
 
         // Gives copies of the reported achievements (none before sign-in).
@@ -72,10 +61,7 @@ namespace UnityEngine
             {
                 loaded = achievements.Values.Select(a => (IAchievement)new Achievement(a.id, a.percentCompleted)).ToArray();
             }
-            if (callback != null)
-            {
-                callback(loaded);
-            }
+            callback(loaded);
         }
 
         public static void ShowAchievementsUI()

@@ -6,8 +6,6 @@ namespace UnityEngine.SocialPlatforms
 {
     public interface ILocalUser
     {
-        string userName { get; }
-        bool authenticated { get; }
         void Authenticate(Action<bool> callback);
     }
 
@@ -15,7 +13,6 @@ namespace UnityEngine.SocialPlatforms
     {
         string id { get; set; }
         double percentCompleted { get; set; }
-        bool completed { get; }
     }
 }
 
@@ -31,10 +28,7 @@ namespace UnityEngine.SocialPlatforms.Impl
         {
             authenticated = true;
             Debug.Log("Social: " + userName + " signed in");
-            if (callback != null)
-            {
-                callback(true);
-            }
+            callback(true);
         }
     }
 
@@ -42,7 +36,6 @@ namespace UnityEngine.SocialPlatforms.Impl
     {
         public string id { get; set; }
         public double percentCompleted { get; set; }
-        public bool completed { get { return percentCompleted >= 100.0; } }
 
         public Achievement(string id, double percentCompleted)
         {
