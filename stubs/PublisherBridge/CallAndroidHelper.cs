@@ -43,7 +43,6 @@ public class CallAndroidHelper : MonoSingleton<CallAndroidHelper>
             }
             return privacyButton;
         }
-        set { privacyButton = value; }
     }
 
     public void CallAndroid(string code, Action<string> callback)
@@ -70,8 +69,7 @@ public class CallAndroidHelper : MonoSingleton<CallAndroidHelper>
 
     public void GetProDuct(string id)
     {
-        Product product;
-        if (products.TryGetValue(id, out product) && product.action != null)
+        if (products.TryGetValue(id, out Product product))
         {
             product.action();
         }
@@ -79,10 +77,7 @@ public class CallAndroidHelper : MonoSingleton<CallAndroidHelper>
         {
             Debug.Log("GetProDuct: no product " + id);
         }
-        if (GetProductEve != null)
-        {
-            GetProductEve(id);
-        }
+        GetProductEve?.Invoke(id);
     }
 
     // TEST ONLY (never called by the game): the rewarded video asked for last was watched to the end,
