@@ -5,10 +5,12 @@ namespace UnityEngine
 {
     public enum KeyCode
     {
-        None = 0,
-        Escape = 27,
         Space = 32,
-        A = 97, B, C, D, E, F, G, H, I, J, K, L, M, N, O, P, Q, R, S, T, U, V, W, X, Y, Z,
+        A = 97, B, C, D,
+        M = 109, N,
+        P = 112,
+        S = 115,
+        W = 119, X,
         UpArrow = 273,
         DownArrow = 274,
         RightArrow = 275,
@@ -23,12 +25,6 @@ namespace UnityEngine
         public static bool GetKey(KeyCode key)
         {
             return held.Contains(key);
-        }
-
-        // True during the frame after the key went down.
-        public static bool GetKeyDown(KeyCode key)
-        {
-            return pressed.Contains(key);
         }
 
         // "Horizontal": right arrow or D is 1, left arrow or A is -1; "Vertical": up arrow or W is 1, down arrow or S is -1.
