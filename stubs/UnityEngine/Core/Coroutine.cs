@@ -42,7 +42,6 @@ namespace UnityEngine
     {
         internal MonoBehaviour owner;
         internal IEnumerator routine;
-        internal string methodName;
         internal bool done;
         internal double resumeAt;           // for WaitForSeconds, in Time.time
         internal CustomYieldInstruction waitFor;
@@ -101,7 +100,7 @@ namespace UnityEngine
             }
             else if (current is IEnumerator nested)
             {
-                Follow(PlayerLoop.StartCoroutine(owner, nested, null));
+                Follow(PlayerLoop.StartCoroutine(owner, nested));
             }
         }
 

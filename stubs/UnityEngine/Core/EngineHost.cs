@@ -41,12 +41,6 @@ namespace UnityEngine
             Input.SetKey(key, held);
         }
 
-        // The app going to the background (true) or back (false): OnApplicationPause on every active Behaviour.
-        public static void Pause(bool paused)
-        {
-            PlayerLoop.Broadcast("OnApplicationPause", paused);
-        }
-
         // OnApplicationQuit on every Behaviour of an active object.
         public static void Quit()
         {

@@ -16,10 +16,6 @@ namespace UnityEngine
         public int layer;
         public string tag = "Untagged";
 
-        public GameObject() : this("New Game Object")
-        {
-        }
-
         public GameObject(string name) : this(name, true)
         {
             activeHierarchy = true;
@@ -38,11 +34,6 @@ namespace UnityEngine
         public GameObject gameObject => this;
         public bool activeSelf => activeSelfState;
         public bool activeInHierarchy => activeHierarchy;
-
-        public bool CompareTag(string value)
-        {
-            return tag == value;
-        }
 
         public void SetActive(bool value)
         {
@@ -172,18 +163,6 @@ namespace UnityEngine
             return default(T);
         }
 
-        public Component GetComponent(Type type)
-        {
-            foreach (Component c in components)
-            {
-                if (type.IsInstanceOfType(c))
-                {
-                    return c;
-                }
-            }
-            return null;
-        }
-
         // By class name, as GetComponent("Halo").
         public Component GetComponent(string type)
         {
@@ -195,19 +174,6 @@ namespace UnityEngine
                 }
             }
             return null;
-        }
-
-        public T[] GetComponents<T>()
-        {
-            var list = new List<T>();
-            foreach (Component c in components)
-            {
-                if (c is T t)
-                {
-                    list.Add(t);
-                }
-            }
-            return list.ToArray();
         }
 
         public Component[] GetComponents(Type type)

@@ -8,7 +8,7 @@ namespace UnityEngine
     {
         public Coroutine StartCoroutine(IEnumerator routine)
         {
-            return PlayerLoop.StartCoroutine(this, routine, null);
+            return PlayerLoop.StartCoroutine(this, routine);
         }
 
         // Starts the coroutine method of that name (private or public).
@@ -20,7 +20,7 @@ namespace UnityEngine
                 Debug.LogError("Coroutine '" + methodName + "' couldn't be started!");
                 return null;
             }
-            return PlayerLoop.StartCoroutine(this, (IEnumerator)m.Invoke(this, null), methodName);
+            return PlayerLoop.StartCoroutine(this, (IEnumerator)m.Invoke(this, null));
         }
 
         public void StopCoroutine(Coroutine routine)
@@ -34,11 +34,6 @@ namespace UnityEngine
         public void StopCoroutine(IEnumerator routine)
         {
             PlayerLoop.StopCoroutines(null, this, c => c.routine == routine);
-        }
-
-        public void StopCoroutine(string methodName)
-        {
-            PlayerLoop.StopCoroutines(null, this, c => c.methodName == methodName);
         }
 
         public void StopAllCoroutines()

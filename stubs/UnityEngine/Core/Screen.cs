@@ -9,7 +9,6 @@ namespace UnityEngine
 
     public enum ScreenOrientation
     {
-        Portrait = 1,
         LandscapeLeft = 3
     }
 
