@@ -6,80 +6,52 @@ namespace UnityEngine.AI
         // How far from the ground a target may be (Unity's default agent height).
         private const float TargetSearch = 2f;
 
-        private float _speed = 3.5f;
-        private float _stoppingDistance;
-        private Vector3 _velocity = Vector3.zero;
-        private float _remainingDistance;
         private Vector3[] _path;
         private int _next;
 
-        public float speed
-        {
-            get { return _speed; }
-            set { _speed = value; }
-        }
-
-        public float stoppingDistance
-        {
-            get { return _stoppingDistance; }
-            set { _stoppingDistance = value; }
-        }
-
-        public Vector3 velocity
-        {
-            get { return _velocity; }
-        }
+        public float speed { get; set; } = 3.5f;
+        public float stoppingDistance { get; set; }
+        public Vector3 velocity { get; private set; }
 
         // Distance left along the path to its end.
-        public float remainingDistance
-        {
-            get { return _remainingDistance; }
-        }
+        public float remainingDistance { get; private set; }
 
-        public bool hasPath
-        {
-            get { return _path != null; }
-        }
+        public bool hasPath => _path != null;
 
         // Paths are computed at once here.
-        public bool pathPending
-        {
-            get { return false; }
-        }
+        public bool pathPending => false;
 
         // A straight line from the agent to the ground point under (or near) targetPosition; none when the
         // target is off the ground, as Unity finds no path to a point far from its NavMesh.
         public bool CalculatePath(Vector3 targetPosition, NavMeshPath path)
         {
-            NavMeshHit hit;
-            if (!NavMesh.SamplePosition(targetPosition, out hit, TargetSearch, NavMesh.AllAreas))
+            if (!NavMesh.SamplePosition(targetPosition, out NavMeshHit hit, TargetSearch, NavMesh.AllAreas))
             {
-                path.Set(new Vector3[0], NavMeshPathStatus.PathInvalid);
+                path.corners = null;
                 return false;
             }
-            path.Set(new Vector3[] { transform.position, hit.position }, NavMeshPathStatus.PathComplete);
+            path.corners = new Vector3[] { transform.position, hit.position };
             return true;
         }
 
         public bool SetPath(NavMeshPath path)
         {
-            Vector3[] corners = path.corners;
-            if (path.status == NavMeshPathStatus.PathInvalid || corners.Length == 0)
+            if (path.corners == null)
             {
                 ResetPath();
                 return false;
             }
-            _path = corners;
+            _path = path.corners;
             _next = 0;
-            _remainingDistance = Remaining(transform.position);
+            remainingDistance = Remaining(transform.position);
             return true;
         }
 
         public void ResetPath()
         {
             _path = null;
-            _remainingDistance = 0f;
-            _velocity = Vector3.zero;
+            remainingDistance = 0f;
+            velocity = Vector3.zero;
         }
 
         private float Remaining(Vector3 from)
@@ -102,7 +74,7 @@ namespace UnityEngine.AI
             float dt = Time.deltaTime;
             Vector3 start = transform.position;
             Vector3 pos = start;
-            float travel = Mathf.Min(_speed * dt, _remainingDistance - _stoppingDistance);
+            float travel = Mathf.Min(speed * dt, remainingDistance - stoppingDistance);
             while (travel > 0f && _next < _path.Length)
             {
                 Vector3 to = _path[_next] - pos;
@@ -128,12 +100,12 @@ namespace UnityEngine.AI
                     transform.forward = flat;
                 }
             }
-            _velocity = dt > 0f ? (pos - start) / dt : Vector3.zero;
-            _remainingDistance = Remaining(pos);
-            if (_remainingDistance <= _stoppingDistance + 1e-4f)
+            velocity = dt > 0f ? (pos - start) / dt : Vector3.zero;
+            remainingDistance = Remaining(pos);
+            if (remainingDistance <= stoppingDistance + 1e-4f)
             {
                 _path = null;
-                _velocity = Vector3.zero;
+                velocity = Vector3.zero;
             }
         }
 

@@ -3,16 +3,11 @@ namespace UnityEngine.AI
 {
     public struct NavMeshHit
     {
-        private Vector3 _position;
-
         internal NavMeshHit(Vector3 position)
         {
-            _position = position;
+            this.position = position;
         }
 
-        public Vector3 position
-        {
-            get { return _position; }
-        }
+        public Vector3 position { get; }
     }
 }
