@@ -3,30 +3,19 @@ namespace UnityEngine
 {
     public class BoxCollider : Collider
     {
-        private Vector3 _center = Vector3.zero;
-        private Vector3 _size = new Vector3(1f, 1f, 1f);
-
-        public Vector3 center
-        {
-            get { return _center; }
-            set { _center = value; }
-        }
-
-        public Vector3 size
-        {
-            get { return _size; }
-            set { _size = value; }
-        }
+        public Vector3 center { get; set; }
+        public Vector3 size { get; set; } = Vector3.one;
 
         internal override void GetBox(out Vector3 min, out Vector3 max)
         {
             Transform t = transform;
             Quaternion q = t.rotation;
             Vector3 s = t.lossyScale;
-            float hx = Mathf.Abs(_size.x * s.x) * 0.5f;
-            float hy = Mathf.Abs(_size.y * s.y) * 0.5f;
-            float hz = Mathf.Abs(_size.z * s.z) * 0.5f;
-            float lx = _center.x * s.x, ly = _center.y * s.y, lz = _center.z * s.z;
+            Vector3 size = this.size, center = this.center;
+            float hx = Mathf.Abs(size.x * s.x) * 0.5f;
+            float hy = Mathf.Abs(size.y * s.y) * 0.5f;
+            float hz = Mathf.Abs(size.z * s.z) * 0.5f;
+            float lx = center.x * s.x, ly = center.y * s.y, lz = center.z * s.z;
             // Columns of the rotation matrix: the box's right (r), up (u) and forward (f) axes in the world.
             float r0 = 1f - 2f * (q.y * q.y + q.z * q.z), r1 = 2f * (q.x * q.y + q.w * q.z), r2 = 2f * (q.x * q.z - q.w * q.y);
             float u0 = 2f * (q.x * q.y - q.w * q.z), u1 = 1f - 2f * (q.x * q.x + q.z * q.z), u2 = 2f * (q.y * q.z + q.w * q.x);

@@ -6,44 +6,22 @@ namespace UnityEngine
         private const float Skin = 0.0001f;
         private const float StepOffset = 0.3f;
 
-        private float _radius = 0.5f;
-        private float _height = 2f;
-        private Vector3 _center = Vector3.zero;
-        private bool _isGrounded;
-
         private static readonly ColliderSet solids = new ColliderSet();
 
-        public float radius
-        {
-            get { return _radius; }
-            set { _radius = value; }
-        }
-
-        public float height
-        {
-            get { return _height; }
-            set { _height = value; }
-        }
-
-        public Vector3 center
-        {
-            get { return _center; }
-            set { _center = value; }
-        }
+        public float radius { get; set; } = 0.5f;
+        public float height { get; set; } = 2f;
+        public Vector3 center { get; set; }
 
         // True when the last Move ended standing on (or landing on) a solid collider.
-        public bool isGrounded
-        {
-            get { return _isGrounded; }
-        }
+        public bool isGrounded { get; private set; }
 
         internal override void GetBox(out Vector3 min, out Vector3 max)
         {
             Transform t = transform;
             Vector3 s = t.lossyScale;
-            float r = _radius * Mathf.Max(Mathf.Abs(s.x), Mathf.Abs(s.z));
-            float h = Mathf.Max(_height * Mathf.Abs(s.y) * 0.5f, r);
-            Vector3 c = t.position + new Vector3(_center.x * s.x, _center.y * s.y, _center.z * s.z);
+            float r = radius * Mathf.Max(Mathf.Abs(s.x), Mathf.Abs(s.z));
+            float h = Mathf.Max(height * Mathf.Abs(s.y) * 0.5f, r);
+            Vector3 c = t.position + Vector3.Scale(center, s);
             Vector3 e = new Vector3(r, h, r);
             min = c - e;
             max = c + e;
@@ -83,7 +61,7 @@ namespace UnityEngine
                 }
             }
             d.y += dy;
-            _isGrounded = grounded;
+            isGrounded = grounded;
             solids.Clear();
             if (d != Vector3.zero)
             {

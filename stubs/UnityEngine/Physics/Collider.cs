@@ -3,20 +3,8 @@ namespace UnityEngine
 {
     public abstract class Collider : Component
     {
-        private bool _enabled = true;
-        private bool _isTrigger;
-
-        public bool enabled
-        {
-            get { return _enabled; }
-            set { _enabled = value; }
-        }
-
-        public bool isTrigger
-        {
-            get { return _isTrigger; }
-            set { _isTrigger = value; }
-        }
+        public bool enabled { get; set; } = true;
+        public bool isTrigger { get; set; }
 
         // The world-space axis-aligned box this collider occupies now.
         internal abstract void GetBox(out Vector3 min, out Vector3 max);
@@ -24,7 +12,7 @@ namespace UnityEngine
         // Enabled, on an active object, and not destroyed: the only colliders physics sees.
         internal static bool IsLive(Collider c)
         {
-            return c != null && c._enabled && c.gameObject.activeInHierarchy;
+            return c != null && c.enabled && c.gameObject.activeInHierarchy;
         }
     }
 }

@@ -7,8 +7,6 @@ namespace UnityEngine
     public static class Physics
     {
         private static readonly ColliderSet set = new ColliderSet();
-        private static readonly List<RaycastHit> hitBuffer = new List<RaycastHit>();
-        private static readonly List<Collider> overlapBuffer = new List<Collider>();
 
         // Trigger pairs overlapping at the last step, and the ones found in this step.
         private static HashSet<Pair> touching = new HashSet<Pair>(new PairComparer());
@@ -27,6 +25,7 @@ namespace UnityEngine
                 return new RaycastHit[0];
             }
             Vector3 dir = direction / length;
+            var hits = new List<RaycastHit>();
             set.Gather(false);
             for (int i = 0; i < set.count; i++)
             {
@@ -46,12 +45,10 @@ namespace UnityEngine
                 Vector3 normal = axis == 0 ? new Vector3(dir.x > 0f ? -1f : 1f, 0f, 0f)
                     : axis == 1 ? new Vector3(0f, dir.y > 0f ? -1f : 1f, 0f)
                     : new Vector3(0f, 0f, dir.z > 0f ? -1f : 1f);
-                hitBuffer.Add(new RaycastHit(origin + dir * near, normal, near, set.items[i]));
+                hits.Add(new RaycastHit(origin + dir * near, normal, near, set.items[i]));
             }
             set.Clear();
-            RaycastHit[] hits = hitBuffer.ToArray();
-            hitBuffer.Clear();
-            return hits;
+            return hits.ToArray();
         }
 
         // Narrows [near, far] to where the ray is between the box's two planes on one axis; false if it never is.
@@ -84,18 +81,17 @@ namespace UnityEngine
         public static Collider[] OverlapBox(Vector3 center, Vector3 halfExtents)
         {
             Vector3 a = center - halfExtents, b = center + halfExtents;
+            var result = new List<Collider>();
             set.Gather(false);
             for (int i = 0; i < set.count; i++)
             {
                 if (Touch(a, b, set.min[i], set.max[i]))
                 {
-                    overlapBuffer.Add(set.items[i]);
+                    result.Add(set.items[i]);
                 }
             }
             set.Clear();
-            Collider[] result = overlapBuffer.ToArray();
-            overlapBuffer.Clear();
-            return result;
+            return result.ToArray();
         }
 
         private static bool Touch(Vector3 aMin, Vector3 aMax, Vector3 bMin, Vector3 bMax)

@@ -3,42 +3,17 @@ namespace UnityEngine
 {
     public struct RaycastHit
     {
-        private Vector3 _point;
-        private Vector3 _normal;
-        private float _distance;
-        private Collider _collider;
-
         internal RaycastHit(Vector3 point, Vector3 normal, float distance, Collider collider)
         {
-            _point = point;
-            _normal = normal;
-            _distance = distance;
-            _collider = collider;
+            this.point = point;
+            this.normal = normal;
+            this.distance = distance;
+            transform = collider.transform;
         }
 
-        public Vector3 point
-        {
-            get { return _point; }
-        }
-
-        public Vector3 normal
-        {
-            get { return _normal; }
-        }
-
-        public float distance
-        {
-            get { return _distance; }
-        }
-
-        public Collider collider
-        {
-            get { return _collider; }
-        }
-
-        public Transform transform
-        {
-            get { return _collider != null ? _collider.transform : null; }
-        }
+        public Vector3 point { get; }
+        public Vector3 normal { get; }
+        public float distance { get; }
+        public Transform transform { get; }
     }
 }
