@@ -3,29 +3,21 @@ namespace UnityEngine
 {
     public class Animation : Behaviour
     {
-        private AnimationClip _clip;
         private bool _playing;
         private float _endTime;
 
-        public AnimationClip clip
-        {
-            get { return _clip; }
-            set { _clip = value; }
-        }
+        public AnimationClip clip { get; set; }
 
-        public bool isPlaying
-        {
-            get { return _playing && Time.time < _endTime; }
-        }
+        public bool isPlaying => _playing && Time.time < _endTime;
 
         public bool Play()
         {
-            if (_clip == null)
+            if (clip == null)
             {
                 return false;
             }
             _playing = true;
-            _endTime = Time.time + _clip.length;
+            _endTime = Time.time + clip.length;
             return true;
         }
 
@@ -42,15 +34,9 @@ namespace UnityEngine
 
     public sealed class AnimationClip : Object
     {
-        private float _length = 1f;
-
         // Settable here (not in Unity, where the curves decide it) so the host gives its placeholder clips a length;
         // a clip the host leaves alone lasts one second.
-        public float length
-        {
-            get { return _length; }
-            set { _length = value; }
-        }
+        public float length { get; set; } = 1f;
 
         // Would pose `go` as at `time`: nothing is posed here.
         public void SampleAnimation(GameObject go, float time)

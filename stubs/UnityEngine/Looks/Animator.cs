@@ -6,14 +6,8 @@ namespace UnityEngine
     public class Animator : Behaviour
     {
         private readonly Dictionary<string, bool> bools = new Dictionary<string, bool>();
-        private readonly Dictionary<string, float> floats = new Dictionary<string, float>();
-        private float _speed = 1f;
 
-        public float speed
-        {
-            get { return _speed; }
-            set { _speed = value; }
-        }
+        public float speed { get; set; } = 1f;
 
         public void SetBool(string name, bool value)
         {
@@ -23,30 +17,18 @@ namespace UnityEngine
         // Also tells whether a trigger is set, as in Unity.
         public bool GetBool(string name)
         {
-            bool b;
-            return bools.TryGetValue(name, out b) && b;
+            return bools.TryGetValue(name, out bool b) && b;
         }
 
+        // Nothing reads a float parameter back here.
         public void SetFloat(string name, float value)
         {
-            floats[name] = value;
         }
 
-        public float GetFloat(string name)
-        {
-            float f;
-            return floats.TryGetValue(name, out f) ? f : 0f;
-        }
-
-        // Nothing consumes a trigger here, so it stays set until ResetTrigger.
+        // Nothing consumes a trigger here, so it stays set.
         public void SetTrigger(string name)
         {
             bools[name] = true;
-        }
-
-        public void ResetTrigger(string name)
-        {
-            bools[name] = false;
         }
     }
 }

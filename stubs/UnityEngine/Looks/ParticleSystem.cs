@@ -3,21 +3,16 @@ namespace UnityEngine
 {
     public sealed class ParticleSystem : Component
     {
-        private bool _isPlaying;
-
-        public bool isPlaying
-        {
-            get { return _isPlaying; }
-        }
+        public bool isPlaying { get; private set; }
 
         public void Play()
         {
-            _isPlaying = true;
+            isPlaying = true;
         }
 
         public void Stop()
         {
-            _isPlaying = false;
+            isPlaying = false;
         }
     }
 }

@@ -3,15 +3,10 @@ namespace UnityEngine
 {
     public class Renderer : Component
     {
-        private bool _enabled = true;
         private Material _sharedMaterial;
         private bool _ownMaterial;
 
-        public bool enabled
-        {
-            get { return _enabled; }
-            set { _enabled = value; }
-        }
+        public bool enabled { get; set; } = true;
 
         public Material sharedMaterial
         {
