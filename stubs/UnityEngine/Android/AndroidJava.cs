@@ -10,7 +10,7 @@ namespace UnityEngine
             throw NotAndroid(className);
         }
 
-        protected static Exception NotAndroid(string className)
+        static Exception NotAndroid(string className)
         {
             return new Exception("AndroidJavaObject is only supported on Android devices (" + className + ")");
         }

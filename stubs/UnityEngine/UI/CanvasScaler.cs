@@ -3,12 +3,6 @@ namespace UnityEngine.UI
 {
     public class CanvasScaler : MonoBehaviour
     {
-        private Vector2 _referenceResolution = new Vector2(800f, 600f);
-
-        public Vector2 referenceResolution
-        {
-            get { return _referenceResolution; }
-            set { _referenceResolution = value; }
-        }
+        public Vector2 referenceResolution { get; set; } = new Vector2(800f, 600f);
     }
 }

@@ -3,74 +3,26 @@ namespace UnityEngine.UI
 {
     public abstract class Graphic : MonoBehaviour
     {
-        private Color _color = Color.white;
+        public Color color { get; set; } = Color.white;
 
-        public Color color
-        {
-            get { return _color; }
-            set { _color = value; }
-        }
-
-        // As in Unity, where a Graphic requires one, the object's Transform becomes a RectTransform.
-        public RectTransform rectTransform
-        {
-            get
-            {
-                RectTransform rt = transform as RectTransform;
-                return rt != null ? rt : gameObject.AddComponent<RectTransform>();
-            }
-        }
+        // Adding a Graphic made the object's Transform a RectTransform (GameObject.AddComponent).
+        public RectTransform rectTransform => (RectTransform)transform;
     }
 
     public class Text : Graphic
     {
-        private string _text = "";
-        private int _fontSize = 14;
-        private Font _font;
-        private TextAnchor _alignment = TextAnchor.UpperLeft;
-        private HorizontalWrapMode _horizontalOverflow = HorizontalWrapMode.Wrap;
-
-        public string text
-        {
-            get { return _text; }
-            set { _text = value; }
-        }
-
-        public int fontSize
-        {
-            get { return _fontSize; }
-            set { _fontSize = value; }
-        }
-
-        public Font font
-        {
-            get { return _font; }
-            set { _font = value; }
-        }
-
-        public TextAnchor alignment
-        {
-            get { return _alignment; }
-            set { _alignment = value; }
-        }
-
-        public HorizontalWrapMode horizontalOverflow
-        {
-            get { return _horizontalOverflow; }
-            set { _horizontalOverflow = value; }
-        }
+        public string text { get; set; } = "";
+        public int fontSize { get; set; }
+        public Font font { get; set; }
+        public TextAnchor alignment { get; set; }
+        public HorizontalWrapMode horizontalOverflow { get; set; }
     }
 
     public class Image : Graphic
     {
-        private Sprite _sprite;
         private float _fillAmount = 1f;
 
-        public Sprite sprite
-        {
-            get { return _sprite; }
-            set { _sprite = value; }
-        }
+        public Sprite sprite { get; set; }
 
         public float fillAmount
         {
@@ -81,21 +33,11 @@ namespace UnityEngine.UI
 
     public class RawImage : Graphic
     {
-        private Texture _texture;
+        public Texture texture { get; set; }
 
-        public Texture texture
-        {
-            get { return _texture; }
-            set { _texture = value; }
-        }
-
-        // Sizes the rectangle to the texture's pixels.
+        // Would size the rectangle to the texture's pixels: nothing reads a size here.
         public void SetNativeSize()
         {
-            if (_texture != null)
-            {
-                rectTransform.sizeDelta = new Vector2(_texture.width, _texture.height);
-            }
         }
     }
 }

@@ -19,11 +19,6 @@ namespace UnityEngine.Events
             listeners.Add(call);
         }
 
-        public void RemoveListener(UnityAction call)
-        {
-            listeners.Remove(call);
-        }
-
         // Not in Unity's runtime API: what the editor stores in a scene, here added by the host
         // (a public parameterless method of target, called by name).
         public void AddPersistentListener(Object target, string methodName)
