@@ -32,7 +32,6 @@ namespace UnityEngine
         internal bool on;
         internal bool started;
         internal PlayerLoop.Messages messages;
-        internal Action fixedUpdate, update, lateUpdate;
 
         public bool enabled
         {

@@ -44,7 +44,7 @@ namespace UnityEngine
         // OnApplicationQuit on every Behaviour of an active object.
         public static void Quit()
         {
-            PlayerLoop.Broadcast("OnApplicationQuit", null);
+            PlayerLoop.Broadcast("OnApplicationQuit");
         }
 
         // Set by Application.Quit().

@@ -15,7 +15,6 @@ namespace UnityEngine
         static readonly List<Behaviour> behaviours = new List<Behaviour>();
         static readonly List<Behaviour> fixedUpdates = new List<Behaviour>();
         static readonly List<Behaviour> updates = new List<Behaviour>();
-        static readonly List<Behaviour> lateUpdates = new List<Behaviour>();
         static readonly List<Behaviour> startQueue = new List<Behaviour>();
         static readonly List<Coroutine> coroutines = new List<Coroutine>();
         static double fixedAccumulator;
@@ -31,7 +30,7 @@ namespace UnityEngine
         // The loop's messages a Behaviour type declares (null when it does not).
         internal sealed class Messages
         {
-            internal Handler Awake, OnEnable, Start, FixedUpdate, Update, LateUpdate, OnDisable, OnDestroy;
+            internal Handler Awake, OnEnable, Start, FixedUpdate, Update, OnDisable, OnDestroy;
         }
 
         static readonly Dictionary<Type, Messages> messageCache = new Dictionary<Type, Messages>();
@@ -75,7 +74,6 @@ namespace UnityEngine
                     Start = FindHandler(type, "Start"),
                     FixedUpdate = FindHandler(type, "FixedUpdate"),
                     Update = FindHandler(type, "Update"),
-                    LateUpdate = FindHandler(type, "LateUpdate"),
                     OnDisable = FindHandler(type, "OnDisable"),
                     OnDestroy = FindHandler(type, "OnDestroy"),
                 };
@@ -111,28 +109,19 @@ namespace UnityEngine
             Call(b, FindHandler(b.GetType(), method), arg);
         }
 
-        // Keeps the behaviour in the lists of the per-frame messages it declares, bound as delegates for speed.
+        // Keeps the behaviour in the lists of the per-frame messages it declares.
         internal static void Register(Behaviour b)
         {
             b.messages = MessagesOf(b.GetType());
             behaviours.Add(b);
-            b.fixedUpdate = Bind(b, b.messages.FixedUpdate, fixedUpdates);
-            b.update = Bind(b, b.messages.Update, updates);
-            b.lateUpdate = Bind(b, b.messages.LateUpdate, lateUpdates);
-        }
-
-        static Action Bind(Behaviour b, Handler h, List<Behaviour> list)
-        {
-            if (h == null)
+            if (b.messages.FixedUpdate != null)
             {
-                return null;
+                fixedUpdates.Add(b);
             }
-            list.Add(b);
-            if (h.argType == null && h.method.ReturnType == typeof(void))
+            if (b.messages.Update != null)
             {
-                return (Action)h.method.CreateDelegate(typeof(Action), b);
+                updates.Add(b);
             }
-            return () => Call(b, h);
         }
 
         // Its object is active (or it was enabled): Awake once, then OnEnable if enabled; Start waits for the next frame.
@@ -163,7 +152,7 @@ namespace UnityEngine
             }
         }
 
-        // One frame: fixed steps with physics, Start, Update, coroutines, LateUpdate, then end of frame.
+        // One frame: fixed steps with physics, Start, Update, coroutines, then end of frame.
         internal static void Frame()
         {
             Time.frameCount++;
@@ -175,12 +164,12 @@ namespace UnityEngine
             {
                 fixedAccumulator -= Time.fixedDeltaTime;
                 Time.inFixedStep = true;
-                CallAll(fixedUpdates, 0);
+                CallAll(fixedUpdates, true);
                 Physics.Simulate();
                 Time.inFixedStep = false;
             }
             RunStarts();
-            CallAll(updates, 1);
+            CallAll(updates, false);
             for (int i = 0; i < coroutines.Count; i++)
             {
                 Coroutine c = coroutines[i];
@@ -190,7 +179,6 @@ namespace UnityEngine
                 }
             }
             coroutines.RemoveAll(c => c.done);
-            CallAll(lateUpdates, 2);
             Input.EndFrame();
             EndOfFrame();
         }
@@ -212,33 +200,26 @@ namespace UnityEngine
             }
         }
 
-        static void CallAll(List<Behaviour> list, int which)
+        static void CallAll(List<Behaviour> list, bool fixedStep)
         {
             for (int i = 0; i < list.Count; i++)
             {
                 Behaviour b = list[i];
                 if (b.on && b.started && !b.destroyed)
                 {
-                    try
-                    {
-                        (which == 0 ? b.fixedUpdate : which == 1 ? b.update : b.lateUpdate)();
-                    }
-                    catch (Exception e)
-                    {
-                        Debug.LogException(e);
-                    }
+                    Call(b, fixedStep ? b.messages.FixedUpdate : b.messages.Update);
                 }
             }
         }
 
-        // Sends a message to every live Behaviour on an active object (OnApplicationPause, OnApplicationQuit).
-        internal static void Broadcast(string method, object arg)
+        // Sends a message to every live Behaviour on an active object (OnApplicationQuit).
+        internal static void Broadcast(string method)
         {
             foreach (Behaviour b in behaviours.ToArray())
             {
                 if (!b.destroyed && b.gameObject.activeHierarchy)
                 {
-                    Send(b, method, arg);
+                    Send(b, method, null);
                 }
             }
         }
@@ -365,7 +346,6 @@ namespace UnityEngine
                 behaviours.RemoveAll(o => o.destroyed);
                 fixedUpdates.RemoveAll(o => o.destroyed);
                 updates.RemoveAll(o => o.destroyed);
-                lateUpdates.RemoveAll(o => o.destroyed);
                 startQueue.RemoveAll(o => o.destroyed);
             }
         }
@@ -395,7 +375,6 @@ namespace UnityEngine
             behaviours.Clear();
             fixedUpdates.Clear();
             updates.Clear();
-            lateUpdates.Clear();
             startQueue.Clear();
             coroutines.Clear();
             fixedAccumulator = 0;
