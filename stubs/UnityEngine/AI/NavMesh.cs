@@ -7,13 +7,11 @@ namespace UnityEngine.AI
 
         private const int GroundLayer = 8;
 
-        private static readonly ColliderSet set = new ColliderSet();
-
         // The nearest point of a ground top to sourcePosition, if one lies within maxDistance.
         public static bool SamplePosition(Vector3 sourcePosition, out NavMeshHit hit, float maxDistance, int areaMask)
         {
             hit = new NavMeshHit();
-            set.Gather(true);
+            var set = new ColliderSet(true);
             float best = maxDistance;
             bool found = false;
             for (int i = 0; i < set.count; i++)
@@ -32,7 +30,6 @@ namespace UnityEngine.AI
                     found = true;
                 }
             }
-            set.Clear();
             return found;
         }
     }

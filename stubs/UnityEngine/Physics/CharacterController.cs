@@ -6,8 +6,6 @@ namespace UnityEngine
         private const float Skin = 0.0001f;
         private const float StepOffset = 0.3f;
 
-        private static readonly ColliderSet solids = new ColliderSet();
-
         public float radius { get; set; } = 0.5f;
         public float height { get; set; } = 2f;
         public Vector3 center { get; set; }
@@ -31,13 +29,13 @@ namespace UnityEngine
         // until a ceiling or a solid top stops it. Colliders already overlapped at the start never block.
         public void Move(Vector3 motion)
         {
-            solids.Gather(true);
+            var solids = new ColliderSet(true);
 
             Vector3 min, max;
             GetBox(out min, out max);
             Vector3 d = Vector3.zero;
-            MoveSideways(min, max, ref d, new Vector3(motion.x, 0f, 0f));
-            MoveSideways(min, max, ref d, new Vector3(0f, 0f, motion.z));
+            MoveSideways(solids, min, max, ref d, new Vector3(motion.x, 0f, 0f));
+            MoveSideways(solids, min, max, ref d, new Vector3(0f, 0f, motion.z));
 
             float bottom = min.y + d.y;
             float top = max.y + d.y;
@@ -62,14 +60,13 @@ namespace UnityEngine
             }
             d.y += dy;
             isGrounded = grounded;
-            solids.Clear();
             if (d != Vector3.zero)
             {
                 transform.position = transform.position + d;
             }
         }
 
-        private void MoveSideways(Vector3 min, Vector3 max, ref Vector3 d, Vector3 step)
+        private void MoveSideways(ColliderSet solids, Vector3 min, Vector3 max, ref Vector3 d, Vector3 step)
         {
             if (step == Vector3.zero)
             {

@@ -1,39 +1,28 @@
 // Stand-in helper (not in Unity): the live colliders with their world boxes, gathered for one physics query or step.
+using System.Collections.Generic;
+
 namespace UnityEngine
 {
     internal sealed class ColliderSet
     {
-        internal Collider[] items = new Collider[64];
-        internal Vector3[] min = new Vector3[64];
-        internal Vector3[] max = new Vector3[64];
-        internal int count;
+        internal readonly List<Collider> items = new List<Collider>();
+        internal readonly List<Vector3> min = new List<Vector3>();
+        internal readonly List<Vector3> max = new List<Vector3>();
+        internal int count => items.Count;
 
         // Every enabled collider of an active object (only solid ones if asked).
-        internal void Gather(bool solidOnly)
+        internal ColliderSet(bool solidOnly)
         {
-            Clear();
             foreach (Collider c in Object.LiveComponents<Collider>())
             {
-                if (!Collider.IsLive(c) || (solidOnly && c.isTrigger))
+                if (Collider.IsLive(c) && !(solidOnly && c.isTrigger))
                 {
-                    continue;
+                    c.GetBox(out Vector3 a, out Vector3 b);
+                    items.Add(c);
+                    min.Add(a);
+                    max.Add(b);
                 }
-                if (count == items.Length)
-                {
-                    System.Array.Resize(ref items, count * 2);
-                    System.Array.Resize(ref min, count * 2);
-                    System.Array.Resize(ref max, count * 2);
-                }
-                items[count] = c;
-                c.GetBox(out min[count], out max[count]);
-                count++;
             }
-        }
-
-        internal void Clear()
-        {
-            System.Array.Clear(items, 0, count);
-            count = 0;
         }
     }
 }

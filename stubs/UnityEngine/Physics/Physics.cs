@@ -6,15 +6,8 @@ namespace UnityEngine
 {
     public static class Physics
     {
-        private static readonly ColliderSet set = new ColliderSet();
-
-        // Trigger pairs overlapping at the last step, and the ones found in this step.
+        // Trigger pairs overlapping at the last step.
         private static HashSet<Pair> touching = new HashSet<Pair>(new PairComparer());
-        private static HashSet<Pair> found = new HashSet<Pair>(new PairComparer());
-        private static readonly List<Pair> events = new List<Pair>();
-        private static readonly List<string> eventNames = new List<string>();
-        private static int[] order = new int[64];
-        private static float[] keys = new float[64];
 
         // Every hit of the ray within maxDistance (unsorted, as in Unity); a collider holding the origin is not hit.
         public static RaycastHit[] RaycastAll(Vector3 origin, Vector3 direction, float maxDistance = float.PositiveInfinity)
@@ -26,7 +19,7 @@ namespace UnityEngine
             }
             Vector3 dir = direction / length;
             var hits = new List<RaycastHit>();
-            set.Gather(false);
+            var set = new ColliderSet(false);
             for (int i = 0; i < set.count; i++)
             {
                 float near = float.NegativeInfinity, far = float.PositiveInfinity;
@@ -47,7 +40,6 @@ namespace UnityEngine
                     : new Vector3(0f, 0f, dir.z > 0f ? -1f : 1f);
                 hits.Add(new RaycastHit(origin + dir * near, normal, near, set.items[i]));
             }
-            set.Clear();
             return hits.ToArray();
         }
 
@@ -82,7 +74,7 @@ namespace UnityEngine
         {
             Vector3 a = center - halfExtents, b = center + halfExtents;
             var result = new List<Collider>();
-            set.Gather(false);
+            var set = new ColliderSet(false);
             for (int i = 0; i < set.count; i++)
             {
                 if (Touch(a, b, set.min[i], set.max[i]))
@@ -90,7 +82,6 @@ namespace UnityEngine
                     result.Add(set.items[i]);
                 }
             }
-            set.Clear();
             return result.ToArray();
         }
 
@@ -105,63 +96,40 @@ namespace UnityEngine
         // deactivated or destroyed is dropped without OnTriggerExit, as in Unity.
         internal static void Simulate()
         {
-            set.Gather(false);
-            int n = set.count;
-            if (order.Length < n)
+            var set = new ColliderSet(false);
+            var found = new HashSet<Pair>(new PairComparer());
+            var events = new List<(Pair pair, string message)>();
+            for (int i = 0; i < set.count; i++)
             {
-                order = new int[set.items.Length];
-                keys = new float[set.items.Length];
-            }
-            for (int i = 0; i < n; i++)
-            {
-                order[i] = i;
-                keys[i] = set.min[i].x;
-            }
-            // Sweep along x: only the boxes starting before one ends can touch it.
-            System.Array.Sort(keys, order, 0, n);
-            for (int oi = 0; oi < n; oi++)
-            {
-                int i = order[oi];
                 Collider a = set.items[i];
-                bool aTrigger = a.isTrigger;
-                float end = set.max[i].x;
-                for (int oj = oi + 1; oj < n && keys[oj] <= end; oj++)
+                for (int j = i + 1; j < set.count; j++)
                 {
-                    int j = order[oj];
                     Collider b = set.items[j];
-                    if ((!aTrigger && !b.isTrigger) || !Touch(set.min[i], set.max[i], set.min[j], set.max[j])
+                    if ((!a.isTrigger && !b.isTrigger) || !Touch(set.min[i], set.max[i], set.min[j], set.max[j])
                         || ReferenceEquals(a.gameObject, b.gameObject))
                     {
                         continue;
                     }
                     Pair p = new Pair(a, b);
                     found.Add(p);
-                    events.Add(p);
-                    eventNames.Add(touching.Contains(p) ? "OnTriggerStay" : "OnTriggerEnter");
+                    events.Add((p, touching.Contains(p) ? "OnTriggerStay" : "OnTriggerEnter"));
                 }
             }
-            set.Clear();
             foreach (Pair p in touching)
             {
                 if (!found.Contains(p) && Collider.IsLive(p.a) && Collider.IsLive(p.b))
                 {
-                    events.Add(p);
-                    eventNames.Add("OnTriggerExit");
+                    events.Add((p, "OnTriggerExit"));
                 }
             }
-            HashSet<Pair> last = touching;
             touching = found;
-            found = last;
-            found.Clear();
 
             // Sent once all pairs are known, so handlers may move, disable or query colliders freely.
-            for (int i = 0; i < events.Count; i++)
+            foreach ((Pair p, string message) in events)
             {
-                Send(events[i].a, events[i].b, eventNames[i]);
-                Send(events[i].b, events[i].a, eventNames[i]);
+                Send(p.a, p.b, message);
+                Send(p.b, p.a, message);
             }
-            events.Clear();
-            eventNames.Clear();
         }
 
         private static void Send(Collider to, Collider other, string message)
@@ -175,10 +143,6 @@ namespace UnityEngine
         internal static void Reset()
         {
             touching.Clear();
-            found.Clear();
-            events.Clear();
-            eventNames.Clear();
-            set.Clear();
         }
 
         private struct Pair
