@@ -160,7 +160,7 @@ namespace UnityEngine
             Time.exactTime += scaled;
             RunStarts();
             fixedAccumulator += scaled;
-            while (Time.fixedDeltaTime > 0f && fixedAccumulator + 1e-9 >= Time.fixedDeltaTime)
+            while (fixedAccumulator + 1e-9 >= Time.fixedDeltaTime)
             {
                 fixedAccumulator -= Time.fixedDeltaTime;
                 Time.inFixedStep = true;

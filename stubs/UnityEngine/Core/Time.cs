@@ -21,7 +21,6 @@ namespace UnityEngine
             exactTime = 0;
             inFixedStep = false;
             timeScale = 1f;
-            fixedDeltaTime = 0.02f;
             frameCount = 0;
         }
     }

@@ -16,7 +16,6 @@ namespace UnityEngine
 
     public enum HorizontalWrapMode
     {
-        Wrap,
         Overflow
     }
 }
