@@ -24,7 +24,7 @@ namespace UnityEngine
         internal sealed class Handler
         {
             internal MethodInfo method;
-            internal Type argType;
+            internal bool hasArg;
         }
 
         // The loop's messages a Behaviour type declares (null when it does not).
@@ -55,7 +55,7 @@ namespace UnityEngine
                     int count = m.GetParameters().Length;
                     if (m.Name == name && count <= 1 && (h == null || count == 1))
                     {
-                        h = new Handler { method = m, argType = count == 1 ? m.GetParameters()[0].ParameterType : null };
+                        h = new Handler { method = m, hasArg = count == 1 };
                     }
                 }
             }
@@ -91,11 +91,7 @@ namespace UnityEngine
             }
             try
             {
-                object[] args = null;
-                if (h.argType != null)
-                {
-                    args = new[] { arg ?? (h.argType.IsValueType ? Activator.CreateInstance(h.argType) : null) };
-                }
+                object[] args = h.hasArg ? new[] { arg } : null;
                 h.method.Invoke(b, BindingFlags.DoNotWrapExceptions, null, args, null);
             }
             catch (Exception e)
