@@ -30,9 +30,9 @@ namespace UnityEngine
             return Data.ContainsKey(key);
         }
 
-        public static int GetInt(string key, int defaultValue = 0)
+        public static int GetInt(string key)
         {
-            return Data.TryGetValue(key, out int v) ? v : defaultValue;
+            return Data.TryGetValue(key, out int v) ? v : 0;
         }
 
         public static void SetInt(string key, int value)

@@ -15,7 +15,7 @@ namespace UnityEngine
         }
 
         // A one-shot plays over the source's clip without changing it.
-        public void PlayOneShot(AudioClip clip, float volumeScale = 1f)
+        public void PlayOneShot(AudioClip clip, float volumeScale)
         {
         }
     }
