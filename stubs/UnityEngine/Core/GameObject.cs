@@ -95,7 +95,7 @@ namespace UnityEngine
         {
             foreach (GameObject go in PlayerLoop.objects)
             {
-                if (go.activeHierarchy && !go.destroyed && go.name == name)
+                if (go.activeHierarchy && go.name == name)
                 {
                     return go;
                 }
