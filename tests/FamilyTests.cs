@@ -8,7 +8,6 @@ public class FamilyTests : GameTest
     static readonly Vector3 Entrance = LevelScenes.HousePositions[0];
     static readonly Vector3 Inside = Entrance + new Vector3(0, -30, 0);
     static readonly Vector3 Corn = new Vector3(0, 0, 3);
-    static WindowManager Windows => Managers.windowManager;
     static WindowGame Game => Managers.windowManager.windowGame;
     static ChildManager Child => Managers.childManager;
     static House House0 => Player.houses[0];
@@ -24,13 +23,6 @@ public class FamilyTests : GameTest
         Player.haveWife = true;   // the game's own save of the menu would drop it before the scene loads
         Player.familyHouseId = 0;
         Wait(2);
-    }
-
-    static void EnterHouse()
-    {
-        Teleport(Entrance);
-        GameHost.Click("WindowGame.SpecialButton");
-        Wait(0.1f);
     }
 
     [Theory]

@@ -74,6 +74,26 @@ public abstract class GameTest : IDisposable
 
     protected static PlayerManager Player => Managers.playerManager;
 
+    protected static WindowManager Windows => Managers.windowManager;
+
+    // Runs the game until the condition holds, at most the seconds; tells whether it held.
+    protected static bool WaitFor(Func<bool> condition, float seconds)
+    {
+        for (float t = 0; t < seconds && !condition(); t += 0.1f)
+        {
+            Wait(0.1f);
+        }
+        return condition();
+    }
+
+    // Walks into the first house's entrance and takes the special button, as a player enters it.
+    protected static void EnterHouse()
+    {
+        Teleport(LevelScenes.HousePositions[0]);
+        GameHost.Click("WindowGame.SpecialButton");
+        Wait(0.1f);
+    }
+
     // Moves the squirrel to a point (as walking there would) and lets the physics see it.
     protected static void Teleport(Vector3 position)
     {

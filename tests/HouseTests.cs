@@ -8,11 +8,10 @@ public class HouseTests : GameTest
     static readonly Vector3 Inside = Entrance + new Vector3(0, -30, 0);
     static readonly Vector3 NestSpot = Inside + new Vector3(0, 0, 3);
 
-    static WindowManager Windows => Managers.windowManager;
     static House House0 => Player.houses[0];
 
     // Walks into the first house's entrance and presses the special button there.
-    static void EnterHouse()
+    static new void EnterHouse()
     {
         Teleport(Entrance);
         Assert.Equal(WindowManager.SpecialButtonState.DISABLE, Windows.specialButtonState);

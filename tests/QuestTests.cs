@@ -11,23 +11,7 @@ public class QuestTests : GameTest
     static House House0 => Player.houses[0];
 
     // Runs the game until the condition holds, at most the seconds; true if it did.
-    static bool WaitFor(System.Func<bool> condition, float seconds)
-    {
-        for (float t = 0; t < seconds && !condition(); t += 0.1f)
-        {
-            Wait(0.1f);
-        }
-        return condition();
-    }
-
     static bool Satisfies(int questIndex) => Managers.questManager.questHelpers[questIndex].IsSatisfies();
-
-    static void EnterHouse()
-    {
-        Teleport(LevelScenes.HousePositions[0]);
-        GameHost.Click("WindowGame.SpecialButton");
-        Wait(0.1f);
-    }
 
     [Fact]
     public void FindHomeIsPickedShownHelpedAndCompletedByEnteringAHouse()

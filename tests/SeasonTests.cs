@@ -9,7 +9,6 @@ public class SeasonTests : GameTest
 {
     static readonly Vector3 Entrance = LevelScenes.HousePositions[0];
     static readonly Vector3 NestSpot = Entrance + new Vector3(0, -30, 3);
-    static WindowManager Windows => Managers.windowManager;
     static SeasonManager Seasons => Managers.seasonManager;
     static ItemManager Items => Managers.itemManager;
 
@@ -25,22 +24,6 @@ public class SeasonTests : GameTest
         GameHost.Click("WindowLoading.BackClose");
         Wait(1);
         Assert.Equal(Seasons.seasonScenes[(int)season], SceneManager.GetActiveScene().name);
-    }
-
-    static void EnterHouse()
-    {
-        Teleport(Entrance);
-        GameHost.Click("WindowGame.SpecialButton");
-        Wait(0.1f);
-    }
-
-    static bool WaitFor(System.Func<bool> condition, float seconds)
-    {
-        for (float t = 0; t < seconds && !condition(); t += 0.1f)
-        {
-            Wait(0.1f);
-        }
-        return condition();
     }
 
     // Every 30 s of play the summer clock adds 0.5 min times level / 20; the menu's bar shows the share filled.
