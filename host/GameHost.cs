@@ -101,6 +101,14 @@ public static class GameHost
         }
     }
 
+    // Drags the active Slider on the object of that name to the value; its On Value Changed calls the handler.
+    public static void Slide(string name, float value)
+    {
+        Slider slider = Live<Slider>().FirstOrDefault(s => s.name == name)
+            ?? throw new ArgumentException("no active slider " + name);
+        slider.value = value;
+    }
+
     static Type FindComponentType(string name)
     {
         Assembly[] assemblies = { typeof(Managers).Assembly, typeof(GameObject).Assembly };
@@ -118,7 +126,7 @@ public static class GameHost
     }
 
     // What the screen shows: each active Text with its text, each active bar (filled Image) with its fill,
-    // each active interactable Button, by their paths in the hierarchy.
+    // each active interactable Button, each active Slider with its value, by their paths in the hierarchy.
     public static List<string> Screen()
     {
         var lines = new List<string>();
@@ -133,6 +141,10 @@ public static class GameHost
         foreach (Button button in Live<Button>().Where(b => b.interactable))
         {
             lines.Add("button " + Path(button));
+        }
+        foreach (Slider slider in Live<Slider>())
+        {
+            lines.Add("slider " + Path(slider) + ": " + slider.value.ToString("0.00", CultureInfo.InvariantCulture));
         }
         return lines;
     }
@@ -205,6 +217,9 @@ public static class GameHost
             case "click" when words.Length == 2 || words.Length == 3:
                 Click(words[1], words.Length == 3 ? words[2] : null);
                 return "clicked " + words[1] + (words.Length == 3 ? " " + words[2] : "");
+            case "slide" when words.Length == 3:
+                Slide(words[1], float.Parse(words[2], CultureInfo.InvariantCulture));
+                return "";
             case "screen" when words.Length == 1:
                 var text = new StringBuilder("--- screen: " + SceneManager.GetActiveScene().name
                     + string.Format(CultureInfo.InvariantCulture, ", {0:0.00} s ---", Time.time));
@@ -218,7 +233,7 @@ public static class GameHost
                 return "quit";
             default:
                 return "error: unknown command '" + string.Join(" ", words)
-                    + "' (wait <s> | hold <key> <s> | click <Component>.<Method> [arg] | screen | quit)";
+                    + "' (wait <s> | hold <key> <s> | click <Component>.<Method> [arg] | slide <Slider> <value> | screen | quit)";
         }
     }
 

@@ -23,7 +23,7 @@ public static class PreloadScene
     {
         "skin_ace", "skin_gray", "skin_druid", "skin_gold", "skin_pink", "skin_storm", "skin_terminator", "skin_simple", "skin_ice"
     };
-    static readonly int[] skinCornPrices = { 0, 300, 500, 0, 400, 600, 0, 0, 0 };
+    static readonly int[] skinCornPrices = { 0, 15, 25, 0, 20, 30, 0, 0, 0 };
 
     public static void Build()
     {
@@ -391,11 +391,11 @@ public static class PreloadScene
         GameObject language = Child(go, "LanguagePanel");
         WindowText(wm, 19, language, "LanguageText");
         Set(settings, "languageButtons", new[] { Button(language, "LanguageButton0"), Button(language, "LanguageButton1") });
-        Set(settings, "viewDistanceSlider", Child(go, "ViewDistanceSlider").AddComponent<Slider>());
+        Set(settings, "viewDistanceSlider", Slider(go, "ViewDistanceSlider", settings, "ChangeViewDistanceButton"));
         WindowText(wm, 20, go, "UIScaleText");
-        Set(settings, "uiScaleSlider", Child(go, "UIScaleSlider").AddComponent<Slider>());
+        Set(settings, "uiScaleSlider", Slider(go, "UIScaleSlider", settings, "ChangeUIScaleButton"));
         WindowText(wm, 21, go, "VolumeText");
-        Set(settings, "soundSlider", Child(go, "SoundSlider").AddComponent<Slider>());
+        Set(settings, "soundSlider", Slider(go, "SoundSlider", settings, "ChangeSoundStatusButton"));
         settings.minResolution = new Vector2(800, 450);
         settings.maxResolution = new Vector2(1600, 900);
         settings.canvasScaler = scaler;

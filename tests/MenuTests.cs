@@ -9,13 +9,6 @@ public class MenuTests : GameTest
     static WindowSettings Settings => Managers.windowManager.windowSettings;
     static AdScript Ads => Player.adScript;
 
-    // Drags a settings slider to the value; the slider calls its handler, as in the game.
-    static void Slide(string slider, string handler, float value)
-    {
-        Field<Slider>(Settings, slider).value = value;
-        GameHost.Click("WindowSettings." + handler);
-    }
-
     static string Text(string path)
     {
         string line = GameHost.Screen().FirstOrDefault(l => l.StartsWith("text   " + path + ": "));
@@ -38,13 +31,13 @@ public class MenuTests : GameTest
         Assert.Equal("Settings", Text("WindowSettings/TitleText"));
         GameHost.Click("WindowSettings.ChangeGraphicButton", "2");
         Assert.Equal(2, QualitySettings.masterTextureLimit);
-        Slide("viewDistanceSlider", "ChangeViewDistanceButton", 0.2f);
+        GameHost.Slide("ViewDistanceSlider", 0.2f);
         Assert.Equal((0.2f, 0f, 56f), (QualitySettings.lodBias, RenderSettings.fogStartDistance, RenderSettings.fogEndDistance));
-        Slide("viewDistanceSlider", "ChangeViewDistanceButton", 0.8f);
+        GameHost.Slide("ViewDistanceSlider", 0.8f);
         Assert.Equal((40f, 184f), (RenderSettings.fogStartDistance, RenderSettings.fogEndDistance));
-        Slide("uiScaleSlider", "ChangeUIScaleButton", 1f);
+        GameHost.Slide("UIScaleSlider", 1f);
         Assert.Equal(new Vector2(1600, 900), Settings.canvasScaler.referenceResolution);
-        Slide("soundSlider", "ChangeSoundStatusButton", 0.25f);
+        GameHost.Slide("SoundSlider", 0.25f);
         Assert.Equal(0.25f, AudioListener.volume);
 
         GameHost.Click("WindowSettings.BackClose");
@@ -54,20 +47,24 @@ public class MenuTests : GameTest
         AssertNoExceptions();
     }
 
-    // The chosen graphics, UI scale and sound are saved on quitting and applied at the next start.
+    // The chosen graphics, view distance, UI scale and sound are saved on quitting and applied at the next start.
     [Fact]
     public void SettingsAreAppliedAgainAtTheNextStart()
     {
         Boot();
         GameHost.Click("WindowMenu.SettingsButton");
         GameHost.Click("WindowSettings.ChangeGraphicButton", "1");
-        Slide("uiScaleSlider", "ChangeUIScaleButton", 0f);
-        Slide("soundSlider", "ChangeSoundStatusButton", 0.5f);
+        GameHost.Slide("ViewDistanceSlider", 0.8f);
+        GameHost.Slide("UIScaleSlider", 0f);
+        GameHost.Slide("SoundSlider", 0.5f);
         GameHost.Quit();
 
         Boot();
         Wait(0.1f);
         Assert.Equal(1, QualitySettings.masterTextureLimit);
+        Assert.Equal((0.8f, 184f), (QualitySettings.lodBias, RenderSettings.fogEndDistance));
+        GameHost.Click("WindowMenu.SettingsButton");
+        Assert.Contains("slider WindowSettings/ViewDistanceSlider: 0.80", GameHost.Screen());
         Assert.Equal(new Vector2(800, 450), Settings.canvasScaler.referenceResolution);
         Assert.Equal(0.5f, AudioListener.volume);
         AssertNoExceptions();
@@ -79,8 +76,8 @@ public class MenuTests : GameTest
     public void ASkinBoughtWithAcornsAndSelectedGivesItsBonusInGame()
     {
         Play();
-        Player.houses[0].maxFood = 1000;
-        Player.houses[0].curFood = 700;
+        Player.houses[0].curFood = 20;
+        Player.houses[1].curFood = 20;
         GameHost.Click("WindowGame.MenuButton");
         GameHost.Click("WindowMenu.SkinsButton");
         Wait(0.1f);
@@ -88,9 +85,9 @@ public class MenuTests : GameTest
         {
             GameHost.Click("WindowStore.NextSkinButton");
         }
-        Assert.Equal("600", Text("WindowStore/SkinCornBuyButton/SkinCornBuyText"));
+        Assert.Equal("30", Text("WindowStore/SkinCornBuyButton/SkinCornBuyText"));
         GameHost.Click("WindowStore.SkinCornBuyButton");
-        Assert.Equal(" x 100", Text("WindowStore/CornAmountText"));
+        Assert.Equal(" x 10", Text("WindowStore/CornAmountText"));
         Assert.Contains("button WindowStore/SkinSelectButton", GameHost.Screen());
         GameHost.Click("WindowStore.SkinSelectButton", "skin_storm");
         GameHost.Click("WindowStore.BackClose");
@@ -110,8 +107,8 @@ public class MenuTests : GameTest
     public void ASkinSelectedInTheMainMenuIsPutOnWhenTheForestLoads()
     {
         Play();
-        Player.houses[0].maxFood = 1000;
-        Player.houses[0].curFood = 700;
+        Player.houses[0].curFood = 20;
+        Player.houses[1].curFood = 20;
         GameHost.Quit();
         Boot();
         GameHost.Click("WindowMenu.SkinsButton");
@@ -121,7 +118,7 @@ public class MenuTests : GameTest
             GameHost.Click("WindowStore.NextSkinButton");
         }
         GameHost.Click("WindowStore.SkinCornBuyButton");
-        Assert.Equal(" x 100", Text("WindowStore/CornAmountText"));
+        Assert.Equal(" x 10", Text("WindowStore/CornAmountText"));
         GameHost.Click("WindowStore.SkinSelectButton", "skin_storm");
         GameHost.Click("WindowStore.BackClose");
 
@@ -130,7 +127,7 @@ public class MenuTests : GameTest
         GameHost.Click("WindowLoading.BackClose");
         Wait(0.5f);
         Assert.Equal(9f, Player.playerMove.moveSpeed);
-        Assert.Equal(100, Player.houses[0].curFood);
+        Assert.Equal(10, Player.houses[0].curFood + Player.houses[1].curFood);
         AssertNoExceptions();
     }
 

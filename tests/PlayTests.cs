@@ -87,6 +87,8 @@ public class PlayTests : GameTest
         Wait(0.5f);
         Assert.Equal(0f, Squirrel.position.y);
         Assert.False(Player.playerMove.wingsObj.activeSelf);
+        GameHost.Hold("Space", 0.3f);
+        Assert.True(Squirrel.position.y > 1, "Space did not jump");
         AssertNoExceptions();
     }
 

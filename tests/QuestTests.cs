@@ -10,7 +10,7 @@ public class QuestTests : GameTest
     static int Language => Managers.windowManager.windowSettings.curLanguage;
     static House House0 => Player.houses[0];
 
-    // Runs the game until the condition holds, at most the seconds; true if it did.
+    // True if the quest's conditions hold now.
     static bool Satisfies(int questIndex) => Managers.questManager.questHelpers[questIndex].IsSatisfies();
 
     [Fact]
@@ -29,10 +29,14 @@ public class QuestTests : GameTest
         Assert.True(Game.gameObject.activeSelf);
         Assert.Equal(1f, Time.timeScale);
 
+        Wait(5.2f);
+        Assert.True(Managers.windowManager.questCancelButton.interactable);
         EnterHouse();
         Assert.Null(Spawner.curQuest);
         Assert.Equal(60, Player.curExp);
         Assert.Contains("text   WindowGame/QuestReward: +60", GameHost.Screen());
+        // No cancel of the quest that is done (a second pick would start beside the next one).
+        Assert.False(Managers.windowManager.questCancelButton.interactable);
         Assert.Contains("text   WindowGame/QuestProgress: ", GameHost.Screen());
 
         // The next one is picked among the quests whose conditions hold (FindHome no longer does).

@@ -31,6 +31,25 @@ public class SaveTests : GameTest
         Assert.Contains("text   WindowMenu/CornAmountText:  x 15", screen);
         Assert.Contains("text   WindowMenu/IceCornAmountText:  4/20", screen);
         Assert.Equal(120, Player.maxHealth);
+
+        // The forest loads the save again: the stats stay those of level 3.
+        GameHost.Click("WindowMenu.BackClose");
+        Wait(3);
+        GameHost.Click("WindowLoading.BackClose");
+        Assert.Equal((120, 130, 11), (Player.maxHealth, Player.maxExp, Player.attackDamage));
+        AssertNoExceptions();
+    }
+
+    // A ManagersData.dat that can't be read is logged; the game still plays, and the next quit saves it.
+    [Fact]
+    public void AnUnreadableManagersDataIsLoggedAndTheGameStillSaves()
+    {
+        File.WriteAllText(dataPath + "ManagersData.dat", "garbage\n");
+        Play();
+        Assert.Contains("SaveManager.cs LoadData()", Log);
+        Assert.Equal("Main", Windows.levelName);
+        GameHost.Quit();
+        Assert.NotEqual("garbage\n", File.ReadAllText(dataPath + "ManagersData.dat"));
         AssertNoExceptions();
     }
 

@@ -123,7 +123,7 @@ public class ServiceTests : GameTest
     }
 
     // The home marker shows while the squirrel faces its house; billboards face away from the camera;
-    // LerpCamera.Play glides the second camera from start to end with the UI hidden, and back; the rotation
+    // the C key glides the lerp camera from start to end with the UI hidden, and back; the rotation
     // corrector turns a tilted squirrel back toward the ground it runs on.
     [Fact]
     public void HomeMarkerBillboardsLerpCameraAndRotationCorrector()
@@ -141,13 +141,12 @@ public class ServiceTests : GameTest
 
         LerpCamera lerp = GameObject.Find("LerpCamera").GetComponent<LerpCamera>();
         CanvasGroup ui = Managers.windowManager.canvas.GetComponent<CanvasGroup>();
-        lerp.Play();
-        Wait(0.1f);
+        GameHost.Hold("C", 0.1f);
         Assert.Same(lerp.GetComponent<Camera>(), Camera.main);
         Assert.Equal(0, ui.alpha);
         Wait(3.5f);
         Assert.Equal(lerp.endPos.position, lerp.transform.position);
-        lerp.Play();
+        GameHost.Hold("C", 0.1f);
         Assert.Equal("Main Camera", Camera.main.name);
         Assert.Equal(1, ui.alpha);
 

@@ -671,6 +671,9 @@ public class PlayerManager : MonoBehaviour
             sleeping = loadedData.sleeping;
 
             isDead = loadedData.isDead;
+            maxExp -= (level - 1) * maxExpPerLevel;
+            maxHealth -= (level - 1) * healthPerLevel;
+            attackDamage -= level / 3 * attackPerLevel;
             level = 1;
             for (int i = 1; i < loadedData.level; i++)
             {

@@ -48,9 +48,9 @@ public class SaveManager : MonoBehaviour {
 
 			try {
 				BinaryFormatter bf = new BinaryFormatter();
-				FileStream file = File.Open(Application.persistentDataPath + "ManagersData.dat", FileMode.Open);
-				loadData = (SaveDataClass)bf.Deserialize(file);
-				file.Close();
+				using (FileStream file = File.Open(Application.persistentDataPath + "ManagersData.dat", FileMode.Open)) {
+					loadData = (SaveDataClass)bf.Deserialize(file);
+				}
 			} catch(System.Exception e) {
 				Debug.Log(e.Message + " SaveManager.cs LoadData()");
 			}

@@ -27,6 +27,12 @@ namespace UnityEngine
             return held.Contains(key);
         }
 
+        // True in the frame the key goes down.
+        public static bool GetKeyDown(KeyCode key)
+        {
+            return pressed.Contains(key);
+        }
+
         // "Horizontal": right arrow or D is 1, left arrow or A is -1; "Vertical": up arrow or W is 1, down arrow or S is -1.
         public static float GetAxis(string axisName)
         {

@@ -1,4 +1,4 @@
-// Stand-in for Unity's UI Selectable, Button and Slider (UnityEngine.UI): no pointer here; they keep interactable, value and the click event.
+// Stand-in for Unity's UI Selectable, Button and Slider (UnityEngine.UI): no pointer here; they keep interactable, value and the click and value events.
 using UnityEngine.Events;
 
 namespace UnityEngine.UI
@@ -18,6 +18,24 @@ namespace UnityEngine.UI
 
     public class Slider : Selectable
     {
-        public float value { get; set; }
+        private float current;
+
+        // Raised when value changes (not when it is set to what it holds), as in Unity.
+        public UnityEvent<float> onValueChanged { get; } = new UnityEvent<float>();
+
+        // Kept in the slider's default range, 0 to 1.
+        public float value
+        {
+            get { return current; }
+            set
+            {
+                value = Mathf.Clamp01(value);
+                if (current != value)
+                {
+                    current = value;
+                    onValueChanged.Invoke(value);
+                }
+            }
+        }
     }
 }

@@ -66,4 +66,15 @@ namespace UnityEngine.Events
             }
         }
     }
+
+    // A UnityEvent with the new value; its persistent listeners are parameterless handlers, as the
+    // inspector may wire them (the value is then not passed).
+    [Serializable]
+    public class UnityEvent<T0> : UnityEvent
+    {
+        public void Invoke(T0 arg0)
+        {
+            Invoke();
+        }
+    }
 }

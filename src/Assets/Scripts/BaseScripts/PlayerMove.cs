@@ -321,6 +321,7 @@ public class PlayerMove : MonoBehaviour
 		{
 			if (Input.GetButtonDown("Jump"))
 			{
+				JumpButton();
 			}
 			else { if (jumping && jumpCooldown >= jumpInterval) { jumping = false; } if (!jumping) { _vertSpeed = 0; } }
 		}

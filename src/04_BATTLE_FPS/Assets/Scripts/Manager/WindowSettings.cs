@@ -176,6 +176,7 @@ public class WindowSettings : MonoBehaviour, IWindow
     {
         ChangeLanguage();
         ChangeGraphic();
+        ChangeViewDistance();
         ChangeSoundStatus();
     }
 

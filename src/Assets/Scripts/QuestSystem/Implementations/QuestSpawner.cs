@@ -62,6 +62,7 @@ public class QuestSpawner : MonoBehaviour
     public void QuestCompleted(int questXP = -1, bool nextQuest = true)
     {
         Managers.windowManager.windowGame.questHelpOpen.interactable = false;
+        Managers.windowManager.questCancelButton.interactable = false;
         if(curQuest != null)
         {
             if(questXP != -1)
