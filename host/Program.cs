@@ -1,5 +1,5 @@
 // Host: the game's console start: boots into the menu, then runs the commands read from standard input
-// (wait, hold, click, screen, quit) and prints their results; the end of input quits.
+// (wait, hold, click, slide, screen, quit) and prints their results; the end of input quits.
 using System;
 
 public static class Program
