@@ -55,6 +55,12 @@ public abstract class GameTest : IDisposable
     protected void Play()
     {
         Boot();
+        PlayFromMenu();
+    }
+
+    // From the open menu into the season's scene, resumed after loading.
+    protected static void PlayFromMenu()
+    {
         GameHost.Click("WindowMenu.BackClose");
         Wait(3);
         GameHost.Click("WindowLoading.BackClose");

@@ -121,10 +121,7 @@ public class HouseTests : GameTest
     {
         Boot();
         Player.level = level;
-        GameHost.Click("WindowMenu.BackClose");
-        Wait(3);
-        GameHost.Click("WindowLoading.BackClose");
-        Wait(0.5f);
+        PlayFromMenu();
         Assert.Equal(waits, Player.wifeObjs.activeSelf);
         EnterHouse();
         GameHost.Click("WindowGame.SpecialButton");

@@ -122,10 +122,7 @@ public class MenuTests : GameTest
         GameHost.Click("WindowStore.SkinSelectButton", "skin_storm");
         GameHost.Click("WindowStore.BackClose");
 
-        GameHost.Click("WindowMenu.BackClose");
-        Wait(3);
-        GameHost.Click("WindowLoading.BackClose");
-        Wait(0.5f);
+        PlayFromMenu();
         Assert.Equal(9f, Player.playerMove.moveSpeed);
         Assert.Equal(10, Player.houses[0].curFood + Player.houses[1].curFood);
         AssertNoExceptions();

@@ -33,9 +33,7 @@ public class SaveTests : GameTest
         Assert.Equal(120, Player.maxHealth);
 
         // The forest loads the save again: the stats stay those of level 3.
-        GameHost.Click("WindowMenu.BackClose");
-        Wait(3);
-        GameHost.Click("WindowLoading.BackClose");
+        PlayFromMenu();
         Assert.Equal((120, 130, 11), (Player.maxHealth, Player.maxExp, Player.attackDamage));
         AssertNoExceptions();
     }

@@ -19,10 +19,8 @@ public class SeasonTests : GameTest
         Seasons.curSeason = season;
         Seasons.nextSeason = season == SeasonManager.Season.SUMMER ? SeasonManager.Season.WINTER : SeasonManager.Season.SUMMER;
         Player.level = level;
-        GameHost.Click("WindowMenu.BackClose");
-        Wait(3);
-        GameHost.Click("WindowLoading.BackClose");
-        Wait(1);
+        PlayFromMenu();
+        Wait(0.5f);
         Assert.Equal(Seasons.seasonScenes[(int)season], SceneManager.GetActiveScene().name);
     }
 

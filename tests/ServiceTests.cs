@@ -163,10 +163,7 @@ public class ServiceTests : GameTest
     {
         Boot();
         Managers.seasonManager.curSeason = SeasonManager.Season.WINTER;
-        GameHost.Click("WindowMenu.BackClose");
-        Wait(3);
-        GameHost.Click("WindowLoading.BackClose");
-        Wait(0.5f);
+        PlayFromMenu();
         GameObject flakes = GameObject.Find("Snowflakes");
         Assert.True(flakes.GetComponent<ParticleSystem>().isPlaying);
         Assert.Equal(Squirrel.position + Squirrel.forward * 10 + Vector3.up * 5, flakes.transform.position);
