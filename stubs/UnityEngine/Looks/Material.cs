@@ -7,8 +7,8 @@ namespace UnityEngine
     {
         private readonly Dictionary<string, float> floats = new Dictionary<string, float>();
 
-        // Not in Unity (which takes a Shader): a blank material for the host's placeholders.
-        public Material()
+        // Not in Unity (which takes a Shader): a blank material for the host's placeholders, so internal.
+        internal Material()
         {
         }
 
