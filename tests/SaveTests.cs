@@ -1,6 +1,8 @@
 // Job 17: quitting saves data.dat (with check.dat, its SHA-1) and ManagersData.dat; the next start loads them.
+using System;
 using System.IO;
 using System.Linq;
+using System.Runtime.Serialization.Formatters.Binary;
 using System.Security.Cryptography;
 using Xunit;
 
@@ -16,6 +18,23 @@ public class SaveTests : GameTest
         Player.houses[1].curFood = 15;
         Managers.itemManager.curIceCorns = 4;
         GameHost.Quit();
+    }
+
+    // Changes the saved data.dat as another version of the game might have written it, with its check sum.
+    void RewriteSave(Action<PlayerManager.SaveData> change)
+    {
+        var formatter = new BinaryFormatter();
+        PlayerManager.SaveData data;
+        using (var file = File.OpenRead(DataFile))
+        {
+            data = (PlayerManager.SaveData)formatter.Deserialize(file);
+        }
+        change(data);
+        using (var file = File.Create(DataFile))
+        {
+            formatter.Serialize(file, data);
+        }
+        File.WriteAllBytes(dataPath + "check.dat", SHA1.HashData(File.ReadAllBytes(DataFile)));
     }
 
     [Fact]
@@ -38,16 +57,52 @@ public class SaveTests : GameTest
         AssertNoExceptions();
     }
 
-    // A ManagersData.dat that can't be read is logged; the game still plays, and the next quit saves it.
+    // A ManagersData.dat that can't be read is logged and taken as a missing one: the season clock of a level 12
+    // squirrel starts at 30 % of the season; the game still plays, and the next quit saves it.
     [Fact]
-    public void AnUnreadableManagersDataIsLoggedAndTheGameStillSaves()
+    public void AnUnreadableManagersDataIsLoggedAndTakenAsMissing()
     {
-        File.WriteAllText(dataPath + "ManagersData.dat", "garbage\n");
         Play();
+        Player.level = 12;
+        GameHost.Quit();
+        File.WriteAllText(dataPath + "ManagersData.dat", "garbage\n");
+        Boot();
         Assert.Contains("SaveManager.cs LoadData()", Log);
+        Assert.True(WaitFor(() => Managers.seasonManager.curSeason_Cooldown_Mins > 0, 1));
+        Assert.Equal(Managers.seasonManager.season_Interval_Min[0] * 0.3f, Managers.seasonManager.curSeason_Cooldown_Mins, 4);
+        PlayFromMenu();
         Assert.Equal("Main", Windows.levelName);
         GameHost.Quit();
         Assert.NotEqual("garbage\n", File.ReadAllText(dataPath + "ManagersData.dat"));
+        AssertNoExceptions();
+    }
+
+    // Gold acorn states for more acorns than the summer scene holds: the scene's acorns take theirs and it plays.
+    [Fact]
+    public void ASaveWithMoreGoldAcornStatesThanTheSceneLoads()
+    {
+        PlayAndQuit();
+        RewriteSave(data => data.goldCornsState = new bool[data.goldCornsState.Length + 2]);
+        Play();
+        Assert.Equal(120, Player.maxHealth);
+        Assert.All(Player.goldCorns, corn => Assert.True(corn.gameObject.activeSelf));
+        AssertNoExceptions();
+    }
+
+    // A save with no gold acorn states (one made in the menu only) is saved again in winter.
+    [Fact]
+    public void WinterSavesASaveWithoutGoldAcornStates()
+    {
+        PlayAndQuit();
+        RewriteSave(data => data.goldCornsState = null);
+        Boot();
+        Managers.seasonManager.curSeason = SeasonManager.Season.WINTER;
+        PlayFromMenu();
+        Assert.Equal("Winter", Windows.levelName);
+        Player.level = 4;
+        GameHost.Quit();
+        Boot();
+        Assert.Contains("text   WindowMenu/LevelText: 4", GameHost.Screen());
         AssertNoExceptions();
     }
 
@@ -67,13 +122,23 @@ public class SaveTests : GameTest
         AssertNoExceptions();
     }
 
-    [Fact]
-    public void ATamperedSaveIsRefusedWhenTheCheckSumIsOn()
+    // A tampered data.dat, or one whose check.dat is gone, is refused and cleared; the menu opens on a new game.
+    [Theory]
+    [InlineData(false)]
+    [InlineData(true)]
+    public void ATamperedSaveIsRefusedWhenTheCheckSumIsOn(bool checkSumGone)
     {
         PlayAndQuit();
         byte[] data = File.ReadAllBytes(DataFile);
         data[data.Length - 1] ^= 1;
-        File.WriteAllBytes(DataFile, data);
+        if (checkSumGone)
+        {
+            File.Delete(dataPath + "check.dat");
+        }
+        else
+        {
+            File.WriteAllBytes(DataFile, data);
+        }
 
         Boot();
         Assert.Contains("text   WindowMenu/LevelText: 1", GameHost.Screen());

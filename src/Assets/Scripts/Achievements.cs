@@ -44,19 +44,29 @@ public class Achievements : MonoBehaviour
     {
         Social.LoadAchievements(loaded =>
         {
-            // Social knows only achievements reported once: report 0 for the others, then load again.
+            // Social knows only achievements reported once: report 0 for the others, then load again
+            // once every report has been answered (the one count more is this loop's own).
             bool missing = false;
+            int pending = 1;
+            Action answered = () =>
+            {
+                if (--pending == 0)
+                {
+                    Social.LoadAchievements(Fill);
+                }
+            };
             for (int i = 0; i < ids.Length; i++)
             {
                 if (Find(loaded, ids[i]) == null)
                 {
-                    Social.ReportProgress(ids[i], 0, success => { });
+                    pending++;
+                    Social.ReportProgress(ids[i], 0, success => answered());
                     missing = true;
                 }
             }
             if (missing)
             {
-                Social.LoadAchievements(Fill);
+                answered();
             }
             else
             {

@@ -46,6 +46,7 @@ public class AnalyticsScript : MonoBehaviour
             }
             catch (System.ArgumentException)
             {
+                data.startTimerValue = System.DateTime.Now.Ticks;
             }
 
             startTimerValue = data.startTimerValue;

@@ -248,7 +248,7 @@ public class PlayerManager : MonoBehaviour
                 int lenght;
                 if(loadedData!=null && loadedData.goldCornsState != null)
                 {
-                    lenght = loadedData.goldCornsState.Length;
+                    lenght = Mathf.Min(loadedData.goldCornsState.Length, goldCorns.Length);
                 }
                 else
                 {
@@ -395,7 +395,7 @@ public class PlayerManager : MonoBehaviour
             }
             else
             {
-                if(haveData && loadedData!=null)
+                if(haveData && loadedData!=null && loadedData.goldCornsState != null)
                 {
                     saveData.goldCornsState = new bool[loadedData.goldCornsState.Length];
                     for (int i = 0; i < loadedData.goldCornsState.Length; i++)
@@ -544,10 +544,14 @@ public class PlayerManager : MonoBehaviour
             byte[] file_sha1 = SHA1.Create().ComputeHash(fileStreamData);
             fileStreamData.Close();
 
-            fileStreamData = File.Open(Application.persistentDataPath + "check.dat", FileMode.Open);
-            byte[] loadedChecksum = new byte[fileStreamData.Length];
-            fileStreamData.Read(loadedChecksum, 0, loadedChecksum.Length);
-            fileStreamData.Close();
+            byte[] loadedChecksum = new byte[0];
+            if (File.Exists(Application.persistentDataPath + "check.dat"))
+            {
+                fileStreamData = File.Open(Application.persistentDataPath + "check.dat", FileMode.Open);
+                loadedChecksum = new byte[fileStreamData.Length];
+                fileStreamData.Read(loadedChecksum, 0, loadedChecksum.Length);
+                fileStreamData.Close();
+            }
             if (useCheckSum)
             {
                 if (Encoding.UTF8.GetString(file_sha1).Equals(Encoding.UTF8.GetString(loadedChecksum)))
@@ -558,7 +562,15 @@ public class PlayerManager : MonoBehaviour
                     BinaryFormatter binaryFormatter = new BinaryFormatter();
                     binaryFormatter.Binder = new SaveDataBinder();
                     fileStreamData = File.Open(Application.persistentDataPath + "data.dat", FileMode.Open);
-                    loadedData = (SaveData)binaryFormatter.Deserialize(fileStreamData);
+                    try
+                    {
+                        loadedData = (SaveData)binaryFormatter.Deserialize(fileStreamData);
+                    }
+                    catch (System.Exception e)
+                    {
+                        Debug.Log(e.Message + " PlayerManager.cs LoadData()");
+                        haveData = false;
+                    }
                     fileStreamData.Close();
                 }
                 else
@@ -574,7 +586,15 @@ public class PlayerManager : MonoBehaviour
                 BinaryFormatter binaryFormatter1 = new BinaryFormatter();
                 binaryFormatter1.Binder = new SaveDataBinder();
                 fileStreamData = File.Open(Application.persistentDataPath + "data.dat", FileMode.Open);
-                loadedData = (SaveData)binaryFormatter1.Deserialize(fileStreamData);
+                try
+                {
+                    loadedData = (SaveData)binaryFormatter1.Deserialize(fileStreamData);
+                }
+                catch (System.Exception e)
+                {
+                    Debug.Log(e.Message + " PlayerManager.cs LoadData()");
+                    haveData = false;
+                }
                 fileStreamData.Close();
             }            
         }

@@ -37,9 +37,9 @@ public class SaveManager : MonoBehaviour {
 		saveData.seasonManagerData = Managers.seasonManager.SaveData();
 
 		BinaryFormatter bf = new BinaryFormatter();
-		FileStream file = File.Open(Application.persistentDataPath + "ManagersData.dat", FileMode.Create);
-		bf.Serialize(file, saveData);
-		file.Close();
+		using (FileStream file = File.Open(Application.persistentDataPath + "ManagersData.dat", FileMode.Create)) {
+			bf.Serialize(file, saveData);
+		}
 	}
 
 	void LoadData() {
@@ -53,6 +53,9 @@ public class SaveManager : MonoBehaviour {
 				}
 			} catch(System.Exception e) {
 				Debug.Log(e.Message + " SaveManager.cs LoadData()");
+				// Unreadable: taken as a missing file, not handed on as empty data.
+				Managers.seasonManager.LoadDataFail();
+				return;
 			}
 
 			Managers.itemManager.LoadData(loadData.itemManagerData);

@@ -12,9 +12,17 @@ namespace UnityEngine
             return JsonSerializer.Serialize(obj, obj.GetType(), options);
         }
 
+        // Text that is no JSON of T throws ArgumentException, as in Unity.
         public static T FromJson<T>(string json)
         {
-            return JsonSerializer.Deserialize<T>(json, options);
+            try
+            {
+                return JsonSerializer.Deserialize<T>(json, options);
+            }
+            catch (JsonException e)
+            {
+                throw new System.ArgumentException(e.Message);
+            }
         }
     }
 }

@@ -140,6 +140,7 @@ public class AdScript : MonoBehaviour
     public void AdShow()
     {
         isRewardedAd = true;
+        tempSleepState = Managers.playerManager.sleeping;
         MonoSingleton<CallAndroidHelper>.instance.CallAndroid("200", (msg) =>
         {
             HandleShowResult(ShowResult.Finished);
