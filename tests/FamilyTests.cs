@@ -108,6 +108,26 @@ public class FamilyTests : GameTest
         AssertNoExceptions();
     }
 
+    // The player picks up the berry the child walks to: the child gives up and follows again at its usual distance.
+    [Fact]
+    public void TheChildGivesUpAFoodThePlayerPicksUp()
+    {
+        PlayWithFamily(2);
+        Teleport(new Vector3(25, 0, 0));
+        GameHost.Click("WindowGame.ChildCallButton");
+        Wait(2);
+        Teleport(new Vector3(-3, 0, 2.5f));   // the child is left far behind
+        GameHost.Click("WindowGame.ChildEatButton");
+        Wait(0.3f);
+        GameHost.Click("WindowGame.PickButton");
+        Assert.Equal(ItemScript.ItemResource.BERRY, Player.playerScript.pickedItem.itemId);
+        Wait(0.5f);
+        Assert.Contains(Child.state, new[] { ChildScript.ChildState.IDLE, ChildScript.ChildState.FOLLOWING });
+        Assert.Equal(0, Child.curStageProgressValue);
+        Assert.Equal(2f, Field<UnityEngine.AI.NavMeshAgent>(Child.child, "_navAgent").stoppingDistance);
+        AssertNoExceptions();
+    }
+
     [Fact]
     public void WateredAtTheEndOfStageTwoTheChildGrowsUpAndLeaves()
     {

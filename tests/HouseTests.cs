@@ -14,7 +14,7 @@ public class HouseTests : GameTest
     static new void EnterHouse()
     {
         Teleport(Entrance);
-        Assert.Equal(WindowManager.SpecialButtonState.DISABLE, Windows.specialButtonState);
+        Assert.Equal(WindowManager.SpecialButtonState.ENTER_HOME, Windows.specialButtonState);
         GameHost.Click("WindowGame.SpecialButton");
         Wait(0.2f);
     }

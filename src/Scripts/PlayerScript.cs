@@ -111,7 +111,7 @@ public class PlayerScript : MonoBehaviour
             }
 
             curActionCooldown += Time.deltaTime;
-            yield return new WaitForSeconds(Time.deltaTime);
+            yield return null;
         }
 
         if (pause == PlayerManager.ActionPauseType.EAT || pause == PlayerManager.ActionPauseType.DRINKING || pause == PlayerManager.ActionPauseType.DIGGING)

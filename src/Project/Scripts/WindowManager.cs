@@ -46,7 +46,7 @@ public class WindowManager : MonoBehaviour {
 	public Image homeImage;
 	public Image blockScreen;
 	public enum ChildSpecialButtonState { DISABLE = -1, CHILD_EAT, CHILD_DRINK }
-	public enum SpecialButtonState { DISABLE, ENTER_HOME = 0, EXIT_HOME = 1, SLEEP = 2, FAMILY_CREATE = 3, DRINK = 4, CHILD_CREATE = 5, CHILD_EAT = 6, SNOW_HEAP = 7 }
+	public enum SpecialButtonState { DISABLE = -1, ENTER_HOME = 0, EXIT_HOME = 1, SLEEP = 2, FAMILY_CREATE = 3, DRINK = 4, CHILD_CREATE = 5, CHILD_EAT = 6, SNOW_HEAP = 7 }
 
 
 	private void Awake (){

@@ -93,6 +93,7 @@ public class ChildScript : MonoBehaviour
             {
                 do
                 {
+                    yield return null;
                     Managers.helpVector2 = UnityEngine.Random.insideUnitCircle.normalized * 7;
                     Managers.helpVector3.x = Managers.playerManager.playerScript.transform.position.x + Managers.helpVector2.x;
                     Managers.helpVector3.z = Managers.playerManager.playerScript.transform.position.z + Managers.helpVector2.y;
@@ -392,6 +393,7 @@ public class ChildScript : MonoBehaviour
                 {
                     if (item == Managers.playerManager.playerScript.pickedItem && Managers.playerManager.playerScript.picked && item.respawned)
                     {
+                        _navAgent.stoppingDistance = 2f;
                         ChangeState(prev_state);
                         yield break;
                     }
@@ -403,7 +405,7 @@ public class ChildScript : MonoBehaviour
                 _navAgent.stoppingDistance = 2f;
             }
         }
-        if (Managers.playerManager.playerScript.picked && Managers.childManager.childStage >= ChildNeedsScript.ChildStage.CHILD && Managers.playerManager.playerScript.picked && item != null && item.isFood && item.itemId != ItemScript.ItemResource.BAD_FOOD || item == curFood)
+        if ((Managers.playerManager.playerScript.picked && Managers.childManager.childStage >= ChildNeedsScript.ChildStage.CHILD && Managers.playerManager.playerScript.picked || item == curFood) && item != null && item.isFood && item.itemId != ItemScript.ItemResource.BAD_FOOD)
         {
             switch (item.itemId)
             {

@@ -1,12 +1,6 @@
 // Stand-in for Unity's Screen, QualitySettings and RenderSettings (UnityEngine): a fixed 1920x1080 screen and settings kept as values.
 namespace UnityEngine
 {
-    public struct Resolution
-    {
-        public int width { get; set; }
-        public int height { get; set; }
-    }
-
     public enum ScreenOrientation
     {
         LandscapeLeft = 3
@@ -16,7 +10,6 @@ namespace UnityEngine
     {
         public static int width => 1920;
         public static int height => 1080;
-        public static Resolution currentResolution => new Resolution { width = width, height = height };
         public static ScreenOrientation orientation = ScreenOrientation.LandscapeLeft;
     }
 

@@ -39,10 +39,9 @@ namespace UnityEngine
         {
             Vector3 local = Quaternion.Inverse(transform.rotation) * (position - transform.position);
             float depth = Mathf.Abs(local.z) < 1e-6f ? 1e-6f : local.z;
-            Resolution screen = Screen.currentResolution;
-            float focal = screen.height * 0.5f / (float)System.Math.Tan(FieldOfView * 0.5f * System.Math.PI / 180.0);
-            return new Vector3(screen.width * 0.5f + local.x / depth * focal,
-                screen.height * 0.5f + local.y / depth * focal, local.z);
+            float focal = Screen.height * 0.5f / (float)System.Math.Tan(FieldOfView * 0.5f * System.Math.PI / 180.0);
+            return new Vector3(Screen.width * 0.5f + local.x / depth * focal,
+                Screen.height * 0.5f + local.y / depth * focal, local.z);
         }
 
         internal static void Reset()

@@ -77,6 +77,7 @@ public class OrbitCamera : MonoBehaviour
 			{
 				if (!curHitted.Contains(l))
 				{
+					Destroy(l.GetComponent<Renderer>().material);
 					l.GetComponent<Renderer>().sharedMaterial = treeMaterial;
 				}
 			}
@@ -122,8 +123,8 @@ public class OrbitCamera : MonoBehaviour
 					Managers.windowManager.homeImage.gameObject.SetActive(true);
 					Managers.helpVector2 = Camera.main.WorldToScreenPoint(h.gameObject.transform.position);
 					Managers.helpVector3.Set(
-						Mathf.Clamp(Managers.helpVector2.x, 0, Screen.currentResolution.width),
-						Mathf.Clamp(Managers.helpVector2.y, 0, Screen.currentResolution.height),
+						Mathf.Clamp(Managers.helpVector2.x, 0, Screen.width),
+						Mathf.Clamp(Managers.helpVector2.y, 0, Screen.height),
 						0
 					);
 					Managers.windowManager.homeImage.rectTransform.position = Managers.helpVector3;

@@ -53,6 +53,7 @@ public class PlayerMove : MonoBehaviour
 	float jumpInterval = 0.2f;
 	float jumpCooldown = 0;
 	bool jumping = false;
+	bool jumpPressed = false;
 
 	float curFlySpeed = 0;
 	float curFlyRot = 0;
@@ -319,7 +320,7 @@ public class PlayerMove : MonoBehaviour
 
 		if (hitGround)
 		{
-			if (Input.GetButtonDown("Jump"))
+			if (jumpPressed)
 			{
 				JumpButton();
 			}
@@ -336,6 +337,7 @@ public class PlayerMove : MonoBehaviour
 			{//ПАДЕНИЕ ДО ЗЕМЛИ
 			}
 		}
+		jumpPressed = false;
 
 		if (jumping)
 		{
@@ -363,7 +365,8 @@ public class PlayerMove : MonoBehaviour
 
 	void Update()
     {
-		
+		// Read here: a frame may have no physics step to see the key go down.
+		jumpPressed |= Input.GetButtonDown("Jump");
     }
 
 	public void JumpButton()

@@ -34,13 +34,13 @@ public class House : MonoBehaviour
             Managers.playerManager.playerScript.curTargetHouse = this;
             Managers.windowManager.specialButton.SetActive(true);
             Managers.windowManager.windowGame.curSpecialImage.sprite = Managers.windowManager.windowGame.specialImages[0];
-            Managers.windowManager.specialButtonState = WindowManager.SpecialButtonState.DISABLE;
+            Managers.windowManager.specialButtonState = WindowManager.SpecialButtonState.ENTER_HOME;
         }
     }
 
     private void OnTriggerExit(Collider other)
     {
-        if(Managers.playerManager.insideHouse == false && Managers.playerManager.sleeping == false)
+        if(other.gameObject == Managers.playerManager.playerScript.gameObject && Managers.playerManager.insideHouse == false && Managers.playerManager.sleeping == false)
         {
             Managers.windowManager.specialButton.SetActive(false);
             Managers.playerManager.foodHeapBillboard.SetActive(false);

@@ -19,7 +19,7 @@ public class HouseWife : MonoBehaviour
 
     private void OnTriggerExit(Collider other)
     {
-        if (Managers.playerManager.insideHouse == true && Managers.windowManager.specialButtonState != WindowManager.SpecialButtonState.SLEEP)
+        if (other.gameObject == Managers.playerManager.playerScript.gameObject && Managers.playerManager.insideHouse == true && Managers.windowManager.specialButtonState != WindowManager.SpecialButtonState.SLEEP)
         {
             Managers.windowManager.specialButton.SetActive(false);
         }

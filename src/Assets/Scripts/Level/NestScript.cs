@@ -13,7 +13,7 @@ public class NestScript : MonoBehaviour
     }
     private void OnTriggerExit(Collider other)
     {
-        if (Managers.playerManager.insideHouse == false && Managers.playerManager.sleeping == false)
+        if (other.gameObject == Managers.playerManager.playerScript.gameObject && Managers.playerManager.insideHouse == false && Managers.playerManager.sleeping == false)
         {
             if(Managers.windowManager.specialButtonState == WindowManager.SpecialButtonState.SLEEP)
             {

@@ -71,10 +71,13 @@ public class FindHome : MonoBehaviour, IQuest
                     Managers.windowManager.windowGame.questProgress.text = string.Empty;
                     Managers.playerManager.ExpGain(60);
                     completed = true;
-                    homeImagesPanel.SetActive(true);
-                    for (int i = 0; i < homeImages.Length; i++)
+                    if (homeImagesPanel != null)
                     {
-                        homeImages[i].enabled = false;
+                        homeImagesPanel.SetActive(true);
+                        for (int i = 0; i < homeImages.Length; i++)
+                        {
+                            homeImages[i].enabled = false;
+                        }
                     }
                     StopAllCoroutines();
                     Managers.questManager.questSpawner.QuestCompleted(60, true);
@@ -85,10 +88,14 @@ public class FindHome : MonoBehaviour, IQuest
 
     public void Cancel()
     {
-        homeImagesPanel.SetActive(true);
-        for (int i = 0; i < homeImages.Length; i++)
+        // Null while the game window has not yet been active (Home has not found the panel).
+        if (homeImagesPanel != null)
         {
-            homeImages[i].enabled = false;
+            homeImagesPanel.SetActive(true);
+            for (int i = 0; i < homeImages.Length; i++)
+            {
+                homeImages[i].enabled = false;
+            }
         }
         Managers.questManager.questSpawner.curQuest = null;
         Destroy(this.gameObject);
@@ -121,8 +128,8 @@ public class FindHome : MonoBehaviour, IQuest
                                 homeImages[i].enabled = true;
                                 Managers.helpVector2 = Camera.main.WorldToScreenPoint(h.gameObject.transform.position);
                                 Managers.helpVector3.Set(
-                                Mathf.Clamp(Managers.helpVector2.x, 0f, Screen.currentResolution.width),
-                                Mathf.Clamp(Managers.helpVector2.y, 0f, Screen.currentResolution.height),
+                                Mathf.Clamp(Managers.helpVector2.x, 0f, Screen.width),
+                                Mathf.Clamp(Managers.helpVector2.y, 0f, Screen.height),
                                 0);
                                 homeImages[i].rectTransform.position = Managers.helpVector3;
                             }

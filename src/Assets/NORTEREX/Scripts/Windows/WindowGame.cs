@@ -83,6 +83,7 @@ public class WindowGame : MonoBehaviour, IWindow
 
     // SMOOTHER
     Coroutine childBarSmoother;
+    Coroutine levelUpCor;
 
     // BAR
     [SerializeField]
@@ -195,7 +196,7 @@ public class WindowGame : MonoBehaviour, IWindow
 
     public void SpecialButton()
     {
-        if (Managers.windowManager.specialButtonState == WindowManager.SpecialButtonState.DISABLE)
+        if (Managers.windowManager.specialButtonState == WindowManager.SpecialButtonState.ENTER_HOME)
         {
             Managers.playerManager.playerScript.EnterHouseButton();
         }
@@ -689,7 +690,7 @@ public class WindowGame : MonoBehaviour, IWindow
             levelUpPanel.GetComponentInChildren<Text>().text = string.Format(LanguageScript.dynamicTexts[Managers.windowManager.windowSettings.curLanguage, 11], Managers.playerManager.level);
             levelUpAnim.clip.SampleAnimation(levelUpAnim.gameObject, 0);
             levelUpAnim.Play();
-            StartCoroutine(LevelUpState());
+            levelUpCor = StartCoroutine(LevelUpState());
         }
     }
 
@@ -813,7 +814,7 @@ public class WindowGame : MonoBehaviour, IWindow
         {
             levelUpAnim.clip.SampleAnimation(levelUpAnim.gameObject, levelUpAnim.clip.length);
             levelUpAnim.Stop();
-            StopCoroutine(LevelUpState());
+            StopCoroutine(levelUpCor);
         }
         levelUpPanel.SetActive(false);
 

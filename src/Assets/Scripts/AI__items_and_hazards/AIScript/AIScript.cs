@@ -455,7 +455,7 @@ public class AIScript : MonoBehaviour, IDamageable
     {
         curHealth = Mathf.Clamp(curHealth - amount, 0, maxHealth);
 
-        if (state != AIState.ATTACK && state != AIState.PURSUIT)
+        if (state == AIState.WALKING && curHealth > 0)
         {
             aggressionEnable = true;
             aggressionPause = false;

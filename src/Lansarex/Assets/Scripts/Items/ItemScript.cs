@@ -176,7 +176,7 @@ public class ItemScript : MonoBehaviour, IPickeable {
 
     public void ChildPick() {
         _collider.enabled = false;
-        transform.SetParent(Managers.playerManager.slotToPick.transform);
+        transform.SetParent(Managers.childManager.slotToPick.transform);
         transform.position = Managers.childManager.slotToPick.transform.position;
         transform.eulerAngles = pickRotateOverride;
         Managers.helpVector3.x = Managers.childManager.childPickScale;

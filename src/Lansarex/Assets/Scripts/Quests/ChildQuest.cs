@@ -16,7 +16,7 @@ public class ChildQuest : MonoBehaviour, IQuest {
         helpImageId = 7;
         completed = false;
         curQuestProgress = 0;
-        if ((Managers.playerManager.house.curFood / Managers.playerManager.house.maxFood) >= Managers.playerManager.foodForChild)
+        if (((float)Managers.playerManager.house.curFood / (float)Managers.playerManager.house.maxFood) >= Managers.playerManager.foodForChild)
             neededQuestProgress = 1;
         else {
             curQuestProgress = Managers.playerManager.house.curFood;
