@@ -92,12 +92,16 @@ public class FamilyTests : GameTest
         Assert.True(Game.childUncallButton.gameObject.activeSelf);
         Assert.False(Game.childCallButton.gameObject.activeSelf);
 
-        // Next to a berry the child's eat button sends it there to eat it.
+        // Next to a berry the child's eat button sends it there to eat it; the acorn the player carries stays carried.
+        Teleport(Corn + new Vector3(0, 0, -0.2f));
+        GameHost.Click("WindowGame.PickButton");
         Teleport(new Vector3(-3, 0, 2.5f));
         Assert.True(Game.childEatButton.gameObject.activeSelf);
         GameHost.Click("WindowGame.ChildEatButton");
         Wait(3);
         Assert.InRange(Child.curStageProgressValue, 10, 20);
+        Assert.True(Player.playerScript.picked);
+        Assert.Equal(ItemScript.ItemResource.CORN, Player.playerScript.pickedItem.itemId);
         Assert.True(Vector3.Distance(new Vector3(-3, 0, 3), Child.child.transform.position) < 1);
 
         GameHost.Click("WindowGame.ChildUncallButton");

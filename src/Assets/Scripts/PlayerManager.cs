@@ -522,8 +522,10 @@ public class PlayerManager : MonoBehaviour
         
         BinaryFormatter binaryFormatter = new BinaryFormatter();
         Stream fileStreamData = File.Open(Application.persistentDataPath + "data.dat", FileMode.Create);
-        binaryFormatter.Serialize(fileStreamData, saveData);
-        fileStreamData.Close();
+        using (fileStreamData)
+        {
+            binaryFormatter.Serialize(fileStreamData, saveData);
+        }
 
         fileStreamData = File.Open(Application.persistentDataPath + "data.dat", FileMode.Open);
         byte[] file_sha1 = SHA1.Create().ComputeHash(fileStreamData); 

@@ -428,8 +428,11 @@ public class ChildScript : MonoBehaviour
                 {
                     item.ChildPick();
                     item.Respawn(true);
-                    Managers.playerManager.playerScript.picked = false;
-                    Managers.windowManager.pickButton.image.sprite = Managers.windowManager.windowGame.pickSprites[0];
+                    if (item == Managers.playerManager.playerScript.pickedItem)
+                    {
+                        Managers.playerManager.playerScript.picked = false;
+                        Managers.windowManager.pickButton.image.sprite = Managers.windowManager.windowGame.pickSprites[0];
+                    }
                     if (Managers.playerManager.playerScript.foods.Contains(item.gameObject))
                     {
                         Managers.playerManager.playerScript.foods.Remove(item.gameObject);
@@ -444,8 +447,12 @@ public class ChildScript : MonoBehaviour
                 yield return new WaitForSeconds(0.1f);
             }
             _animator.SetBool("eat", false);
-            Managers.playerManager.playerScript.picked = false;
-            Managers.windowManager.pickButton.image.sprite = Managers.windowManager.windowGame.pickSprites[0];
+            // What the player carries stays carried when the child ate another food.
+            if (item == Managers.playerManager.playerScript.pickedItem)
+            {
+                Managers.playerManager.playerScript.picked = false;
+                Managers.windowManager.pickButton.image.sprite = Managers.windowManager.windowGame.pickSprites[0];
+            }
             if (Managers.playerManager.playerScript.foods.Contains(item.gameObject))
             {
                 Managers.playerManager.playerScript.foods.Remove(item.gameObject);
