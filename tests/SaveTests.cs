@@ -129,14 +129,14 @@ public class SaveTests : GameTest
     public void ATamperedSaveIsRefusedWhenTheCheckSumIsOn(bool checkSumGone)
     {
         PlayAndQuit();
-        byte[] data = File.ReadAllBytes(DataFile);
-        data[data.Length - 1] ^= 1;
         if (checkSumGone)
         {
             File.Delete(dataPath + "check.dat");
         }
         else
         {
+            byte[] data = File.ReadAllBytes(DataFile);
+            data[data.Length - 1] ^= 1;
             File.WriteAllBytes(DataFile, data);
         }
 
