@@ -39,10 +39,10 @@ public class WindowSettings : MonoBehaviour, IWindow
         canvasScaler = Managers.windowManager.canvas.gameObject.GetComponent<CanvasScaler>();
 
         //Hide language panel
-        var tempTransform = transform.Find("LanguagePanel");
-        if (tempTransform != null)
+        var languagePanel = transform.Find("LanguagePanel");
+        if (languagePanel != null)
         {
-            tempTransform.gameObject.SetActive(false);
+            languagePanel.gameObject.SetActive(false);
         }
     }
 
