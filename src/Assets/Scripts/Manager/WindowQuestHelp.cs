@@ -19,9 +19,7 @@ public class WindowQuestHelp : MonoBehaviour, IWindow
     {
         Time.timeScale = 0;
 
-        int imageId = 0;
-
-        imageId = Managers.questManager.questSpawner.curQuest.helpImageId;
+        int imageId = Managers.questManager.questSpawner.curQuest.helpImageId;
          
         questHelpDescription.text = LanguageScript.questDescriptions[Managers.windowManager.windowSettings.curLanguage, imageId];
 
