@@ -104,7 +104,7 @@ public class WindowGame : MonoBehaviour, IWindow
     public Text questName;
     public Text questReward;
 
-    // GURUNDA
+    // HOUSE NEST
     public Text houseNestText;
     public GameObject houseNestPanel;
 
@@ -507,8 +507,8 @@ public class WindowGame : MonoBehaviour, IWindow
             {
                 Managers.windowManager.windowGame.childIconImage.enabled = false;
                 childBarInside.SetValueSlowlyBackground(endValue, val => {
-                    var ex = (UI_Bar)val;
-                    ex.IsEnable = false;
+                    var bar = (UI_Bar)val;
+                    bar.IsEnable = false;
                     Managers.windowManager.windowGame.ChildNeedUpdate();
                 }, childBarInside, 2);
             }
