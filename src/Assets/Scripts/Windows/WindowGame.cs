@@ -579,7 +579,7 @@ public class WindowGame : MonoBehaviour, IWindow
 
     public void HealthBarUpdate()
     {
-        float endValue = (float)Managers.playerManager.curHealth / (float)Managers.playerManager.maxHealth;
+        float endValue = (float)Managers.playerManager.curHealth / Managers.playerManager.maxHealth;
 
         if (endValue <= percentBorderAlarm)
         {
@@ -605,7 +605,7 @@ public class WindowGame : MonoBehaviour, IWindow
 
     public void HungryBarUpdate()
     {
-        float endValue = (float)Managers.playerManager.curHungry / (float)Managers.playerManager.maxHungry;
+        float endValue = (float)Managers.playerManager.curHungry / Managers.playerManager.maxHungry;
         if (endValue <= percentBorderAlarm)
         {
             if (!hungryBorderAnim.isPlaying)
@@ -630,7 +630,7 @@ public class WindowGame : MonoBehaviour, IWindow
 
     public void SleepBarUpdate()
     {
-        float endValue = (float)Managers.playerManager.curSleep / (float)Managers.playerManager.maxSleep;
+        float endValue = (float)Managers.playerManager.curSleep / Managers.playerManager.maxSleep;
         if (endValue <= percentBorderAlarm)
         {
             if (!sleepBorderAnim.isPlaying)
@@ -652,7 +652,7 @@ public class WindowGame : MonoBehaviour, IWindow
         {
             float startValue = expBarUI.mainFillImage.fillAmount;
 
-            float endValue = (float)Managers.playerManager.curExp / (float)Managers.playerManager.maxExp;
+            float endValue = (float)Managers.playerManager.curExp / Managers.playerManager.maxExp;
 
             if (startValue >= 1)
             {
