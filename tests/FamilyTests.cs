@@ -1,4 +1,4 @@
-// The child (job 14): made with the house wife's button when the heap is full enough, then grown by feeding
+// The child: made with the house wife's button when the heap is full enough, then grown by feeding
 // its needs: stage 1 in the nest, stage 2 following with the call/uncall/eat/drink buttons, stage 3 grown and gone.
 using UnityEngine;
 using Xunit;

@@ -1,4 +1,4 @@
-// Job 7 (fight) and the AIScript rules it rests on: chase within range, give up and heal, stop when the player dies.
+// Fights and the AIScript rules they rest on: chase within range, give up and heal, stop when the player dies.
 using UnityEngine;
 using Xunit;
 

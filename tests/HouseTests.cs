@@ -1,4 +1,4 @@
-// Houses (job 9), sleep (job 10) and the wife (job 13), played on the host's summer scene.
+// Houses, sleep and the wife, played on the host's summer scene.
 using UnityEngine;
 using Xunit;
 

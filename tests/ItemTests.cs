@@ -1,4 +1,4 @@
-// Jobs 4 (pick up, carry, store in a house), 5 (eat), 6 (drink), and the acorn rules of the houses (SpendCorn, AddCorn).
+// Picking up, carrying and storing in a house, eating, drinking, and the acorn rules of the houses (SpendCorn, AddCorn).
 using UnityEngine;
 using Xunit;
 

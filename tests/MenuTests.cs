@@ -1,4 +1,4 @@
-// Jobs 18-20: the settings window, the skins store and the ads.
+// The settings window, the skins store and the ads.
 using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
@@ -15,7 +15,7 @@ public class MenuTests : GameTest
         return line?.Substring(("text   " + path + ": ").Length);
     }
 
-    // Job 18: from the game's menu into the settings; each handler changes its setting, and the language
+    // From the game's menu into the settings; each handler changes its setting, and the language
     // change reaches the quest shown in the HUD through Messenger.
     [Fact]
     public void SettingsChangeLanguageGraphicsViewDistanceUIScaleAndSound()
@@ -70,7 +70,7 @@ public class MenuTests : GameTest
         AssertNoExceptions();
     }
 
-    // Job 19: in the game's menu, the store is browsed to the storm skin, bought with stored acorns and
+    // In the game's menu, the store is browsed to the storm skin, bought with stored acorns and
     // selected; the squirrel then runs faster.
     [Fact]
     public void ASkinBoughtWithAcornsAndSelectedGivesItsBonusInGame()
@@ -169,7 +169,7 @@ public class MenuTests : GameTest
         Wait(5.5f);
     }
 
-    // Job 20: after the sleep the ad window counts down its two minutes, then the game comes back.
+    // After the sleep the ad window counts down its two minutes, then the game comes back.
     [Fact]
     public void TheAdBreakAfterSleepCountsDownThenReturnsToTheGame()
     {

@@ -1,4 +1,4 @@
-// Jobs 2 (play from the menu), 3 (move, jump, glide), 8 (die and respawn), 12 (level up).
+// Playing from the menu, moving, jumping and gliding, dying and respawning, levelling up.
 using System;
 using UnityEngine;
 using UnityEngine.SceneManagement;

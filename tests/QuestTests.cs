@@ -1,4 +1,4 @@
-// Quests (job 11): picking by chance and conditions, the name and progress on the HUD, the help window,
+// Quests: picking by chance and conditions, the name and progress on the HUD, the help window,
 // cancelling, and completion with exp on each quest's events.
 using UnityEngine;
 using Xunit;

@@ -1,4 +1,4 @@
-// Job 17: quitting saves data.dat (with check.dat, its SHA-1) and ManagersData.dat; the next start loads them.
+// Quitting saves data.dat (with check.dat, its SHA-1) and ManagersData.dat; the next start loads them.
 using System;
 using System.IO;
 using System.Linq;

@@ -1,5 +1,5 @@
-// Seasons (job 15): the season clock, the switch Main <-> Winter on sleeping in a house, winter cold and warmth,
-// snow heaps dug for what they hide; gold and ice acorns (job 16) picked up and counted in the menu and store.
+// Seasons: the season clock, the switch Main <-> Winter on sleeping in a house, winter cold and warmth,
+// snow heaps dug for what they hide; gold and ice acorns picked up and counted in the menu and store.
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using Telranex;

@@ -1,4 +1,4 @@
-// Jobs 21-24: achievements and leaderboards, analytics, cameras and effects, the gm debug helpers.
+// Achievements and leaderboards, analytics, cameras and effects, the gm debug helpers.
 using System;
 using System.IO;
 using System.Linq;
@@ -33,7 +33,7 @@ public class ServiceTests : GameTest
         return line?.Substring(("text   " + path + ": ").Length);
     }
 
-    // Job 21: signed in at the start; with a home, at level 3, on the Explore quest, the squirrel enters the
+    // Signed in at the start; with a home, at level 3, on the Explore quest, the squirrel enters the
     // other house for the first time: the territory achievement completes, so does the quest (+40 exp);
     // the leaderboard button in the menu reports the acorns and exp.
     [Fact]
@@ -64,7 +64,7 @@ public class ServiceTests : GameTest
         AssertNoExceptions();
     }
 
-    // Job 22: a death is counted and kept in analyticsData.dat when quitting; the next start within the
+    // A death is counted and kept in analyticsData.dat when quitting; the next start within the
     // session time keeps counting without sending; once the session time (24 h) is over, the start sends
     // the averages per minute and begins a new session.
     [Fact]
@@ -97,7 +97,7 @@ public class ServiceTests : GameTest
         AssertNoExceptions();
     }
 
-    // Job 23: the orbit camera follows its target behind the squirrel; a target under the ground is clipped
+    // The orbit camera follows its target behind the squirrel; a target under the ground is clipped
     // to above it; the tree crown the camera looks through is faded, and restored once out of view.
     [Fact]
     public void TheOrbitCameraFollowsClipsAndFadesTreeCrowns()
@@ -175,7 +175,7 @@ public class ServiceTests : GameTest
         AssertNoExceptions();
     }
 
-    // Job 24: the gm helpers on the menu: an object's path (with its text), finding and setting a text
+    // The gm helpers on the menu: an object's path (with its text), finding and setting a text
     // (its alignment by mode), hiding objects by name or child path, listing components and a button's
     // targets; lookups that find nothing only log.
     [Fact]
