@@ -363,8 +363,7 @@ public static class PreloadScene
         Set(loading, "resumeButtonObj", wm.resumeButton.gameObject);
 
         // Every advice, in the order of the Advice enum (one text each in LanguageScript.adviceTexts).
-        WindowLoading.Advice[] queue = (WindowLoading.Advice[])Enum.GetValues(typeof(WindowLoading.Advice));
-        loading.adviceQueue = queue;
+        loading.adviceQueue = (WindowLoading.Advice[])Enum.GetValues(typeof(WindowLoading.Advice));
         Set(loading, "adviceSprites", Sprites(LanguageScript.adviceTexts.GetLength(1)));
         return loading;
     }
