@@ -79,7 +79,7 @@ public class CollectBerryQuest : MonoBehaviour, IQuest
         {
             case (QuestEvent.DROP_IN_HOUSE):
                 {
-                    if (value1 == 0)
+                    if (value1 == (int)ItemScript.ItemResource.BERRY)
                     {
                         curQuestProgress++;
                         if (curQuestProgress >= neededQuestProgress)

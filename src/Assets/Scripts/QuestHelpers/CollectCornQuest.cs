@@ -75,7 +75,7 @@ public class CollectCornQuest : MonoBehaviour, IQuest
         {
             case (QuestEvent.DROP_IN_HOUSE):
                 {
-                    if (value1 == 2)
+                    if (value1 == (int)ItemScript.ItemResource.CORN)
                     {
                         curQuestProgress++;
                         if (curQuestProgress >= neededQuestProgress)

@@ -79,7 +79,7 @@ public class CollectMushroomQuest : MonoBehaviour, IQuest
         {
             case (QuestEvent.DROP_IN_HOUSE):
                 {
-                    if (value1 == 1)
+                    if (value1 == (int)ItemScript.ItemResource.MUSHROOM)
                     {
                         curQuestProgress++;
                         if (curQuestProgress >= neededQuestProgress)

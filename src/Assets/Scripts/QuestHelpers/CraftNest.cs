@@ -75,7 +75,7 @@ public class CraftNest : MonoBehaviour, IQuest
                 }
             case (QuestEvent.DROP_IN_HOUSE):
                 {
-                    if (value1 == 11)
+                    if (value1 == (int)ItemScript.ItemResource.BRANCH)
                     {
                         curQuestProgress = Managers.playerManager.house.curNest;
                         neededQuestProgress = Managers.playerManager.house.completeNest;

@@ -73,7 +73,7 @@ public class HuntBadgerQuest : MonoBehaviour, IQuest
         {
             case (QuestEvent.AI_KILLED):
                 {
-                    if (value1 == 4)
+                    if (value1 == (int)AIid.BADGER)
                     {
                         curQuestProgress++;
                         Managers.windowManager.windowGame.questProgress.text = curQuestProgress + "/" + neededQuestProgress;

@@ -37,7 +37,7 @@ public class CollectFood : MonoBehaviour, IQuest {
     }
 
     public void EventAction(QuestEvent e, int value1, int value2) {
-        if (e == QuestEvent.DROP_IN_HOUSE && value1 < 10) {
+        if (e == QuestEvent.DROP_IN_HOUSE && value1 < (int)ItemScript.ItemResource.BAD_FOOD) {
             curQuestProgress++;
             if (curQuestProgress >= neededQuestProgress) {
                 Managers.windowManager.windowGame.questProgress.text = string.Empty;

@@ -41,7 +41,7 @@ public class HuntSnakeQuest : MonoBehaviour, IQuest
     }
     public void EventAction(QuestEvent e, int value1, int value2)
     {
-        if(e == QuestEvent.AI_KILLED && value1 == 1)
+        if(e == QuestEvent.AI_KILLED && value1 == (int)AIid.SNAKE)
         {
             curQuestProgress++;
             Managers.windowManager.windowGame.questProgress.text = curQuestProgress + "/" + neededQuestProgress;

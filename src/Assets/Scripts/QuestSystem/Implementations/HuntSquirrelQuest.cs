@@ -37,7 +37,7 @@ public class HuntSquirrelQuest : MonoBehaviour, IQuest
     }
     public void EventAction(QuestEvent e, int value1, int value2)
     {
-        if(e == QuestEvent.AI_KILLED && value1 == 2)
+        if(e == QuestEvent.AI_KILLED && value1 == (int)AIid.SQUIRREL)
         {
             curQuestProgress++;
             Managers.windowManager.windowGame.questProgress.text = curQuestProgress + "/" + neededQuestProgress;

@@ -32,7 +32,7 @@ public class RepairNestQuest : MonoBehaviour, IQuest
     {
         if(Managers.playerManager.house.houseId == houseId)
         {
-            if(e == QuestEvent.DROP_IN_HOUSE && value1 == 11)
+            if(e == QuestEvent.DROP_IN_HOUSE && value1 == (int)ItemScript.ItemResource.BRANCH)
             {
                 curQuestProgress = Managers.playerManager.house.nestDurability;
                 if(curQuestProgress == neededQuestProgress)

@@ -28,7 +28,7 @@ public class WinterPrepareQuest : MonoBehaviour, IQuest
     }
     public void EventAction(QuestEvent e, int value1, int value2)
     {
-        if(e == QuestEvent.DROP_IN_HOUSE && value1 < 10)
+        if(e == QuestEvent.DROP_IN_HOUSE && value1 < (int)ItemScript.ItemResource.BAD_FOOD)
         {
             if(Managers.playerManager.house.curFood < Managers.playerManager.house.maxFood)
             {
