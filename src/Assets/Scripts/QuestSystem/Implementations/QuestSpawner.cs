@@ -31,27 +31,27 @@ public class QuestSpawner : MonoBehaviour
             bool spawn = Random.Range(0.0f, 1.0f) < questSpawnChances[index];
             if(Managers.questManager.questHelpers[index].IsSatisfies() && spawn)
             {
-                GameObject temp = Instantiate(Managers.questManager.questPrefabs[index]);
-                curQuest = temp.GetComponent<IQuest>();
+                GameObject questObj = Instantiate(Managers.questManager.questPrefabs[index]);
+                curQuest = questObj.GetComponent<IQuest>();
                 curQuestIndex = index;
                 Managers.soundManager.PlayAudioClip(SoundIndex.QUEST_NEW);
                 curQuest.Init();
                 Managers.windowManager.windowGame.questHelpOpen.interactable = true;
-                StartCoroutine(waitBlockScreen(temp));
+                StartCoroutine(waitBlockScreen(questObj));
                 break;
             }
             yield return null;
         }
     }
-    private IEnumerator waitBlockScreen(GameObject temp)
+    private IEnumerator waitBlockScreen(GameObject questObj)
     {
         while(Managers.windowManager.windowGame.blockScreenOn == true)
         {
             yield return null;
         }
-        if(temp != null)
+        if(questObj != null)
         {
-            temp.transform.SetParent(Managers.questManager.transform);
+            questObj.transform.SetParent(Managers.questManager.transform);
             if(Managers.windowManager.windowGame.gameObject.activeSelf == true)
             {
                 Managers.windowManager.windowGame.questHelpOpenAnimation.Play();
@@ -122,8 +122,8 @@ public class QuestSpawner : MonoBehaviour
     {
         if(Managers.questManager.questHelpers[index].IsSatisfies())
         {
-            GameObject temp =  Instantiate(Managers.questManager.questPrefabs[index]);
-            curQuest = temp.GetComponent<IQuest>();
+            GameObject questObj =  Instantiate(Managers.questManager.questPrefabs[index]);
+            curQuest = questObj.GetComponent<IQuest>();
             curQuest.Init();
             curQuest.curQuestProgress = curProgress;
             curQuest.neededQuestProgress = neededProgress;
@@ -131,7 +131,7 @@ public class QuestSpawner : MonoBehaviour
             Managers.windowManager.windowGame.questProgress.text = curProgress + "/" + neededProgress;
             Managers.windowManager.windowGame.questName.text = LanguageScript.questNames[Managers.windowManager.windowSettings.curLanguage, curQuest.helpImageId];
             Managers.windowManager.windowGame.questHelpOpen.interactable = true;
-            StartCoroutine(waitBlockScreen(temp));
+            StartCoroutine(waitBlockScreen(questObj));
         }
         else
         {
