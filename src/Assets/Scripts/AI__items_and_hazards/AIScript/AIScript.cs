@@ -82,29 +82,29 @@ public class AIScript : MonoBehaviour, IDamageable
     {
         tempPath = new NavMeshPath();
 
-        int tempLength = 0;
+        int wayPointCount = 0;
 
         if(wayPointsParentObj != null  && wayPointsParentObj.transform.childCount != 0)
-            tempLength = wayPointsParentObj.transform.childCount;
+            wayPointCount = wayPointsParentObj.transform.childCount;
         else
-            tempLength = 1;
+            wayPointCount = 1;
 
-        wayPoints = new Vector3[tempLength];
-        wayPointsStatus = new bool[tempLength];
+        wayPoints = new Vector3[wayPointCount];
+        wayPointsStatus = new bool[wayPointCount];
 
         if (wayPointsParentObj != null && wayPointsParentObj.transform.childCount != 0)
         {
-            for (int i = 0; i < tempLength; i++)
+            for (int i = 0; i < wayPointCount; i++)
             {
-                GameObject _temp = wayPointsParentObj.transform.GetChild(i).gameObject;
+                GameObject wayPointObj = wayPointsParentObj.transform.GetChild(i).gameObject;
                 NavMeshHit hit;
 
-                if (NavMesh.SamplePosition(_temp.transform.position, out hit, 1f, NavMesh.AllAreas))
+                if (NavMesh.SamplePosition(wayPointObj.transform.position, out hit, 1f, NavMesh.AllAreas))
                     wayPoints[i] = hit.position;
                 else
-                    wayPoints[i] = _temp.transform.position;
+                    wayPoints[i] = wayPointObj.transform.position;
 
-                wayPointsStatus[i] = _temp.GetComponent<WayPoint>().stopHere;
+                wayPointsStatus[i] = wayPointObj.GetComponent<WayPoint>().stopHere;
             }
 
             if(destroyWayPointsObj)
@@ -112,13 +112,12 @@ public class AIScript : MonoBehaviour, IDamageable
         }
         else
         {
-            GameObject _temp = this.gameObject;
             NavMeshHit hit;
 
-            if (NavMesh.SamplePosition(_temp.transform.position, out hit, 1f, NavMesh.AllAreas))
+            if (NavMesh.SamplePosition(this.transform.position, out hit, 1f, NavMesh.AllAreas))
                 wayPoints[0] = hit.position;
             else
-                wayPoints[0] = _temp.transform.position;
+                wayPoints[0] = this.transform.position;
 
             wayPointsStatus[0] = true;
         }
