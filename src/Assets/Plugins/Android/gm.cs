@@ -298,7 +298,7 @@ namespace bradaTia
             obj.GetComponent<RectTransform>().pivot = new Vector2(0.5f,0.5f);
             obj.GetComponent<RectTransform>().localPosition = theLocalPosition;
 
-            RawImage theThe= obj.AddComponent<RawImage>();
+            obj.AddComponent<RawImage>();
             Button theButton = obj.AddComponent<Button>();
 
             theButton.onClick.AddListener(delegate ()
@@ -329,7 +329,7 @@ namespace bradaTia
             obj.GetComponent<RectTransform>().pivot = new Vector2(0.5f, 0.5f);
             obj.GetComponent<RectTransform>().localPosition = theLocalPosition;
 
-            RawImage theThe = obj.AddComponent<RawImage>();
+            obj.AddComponent<RawImage>();
             Button theButton = obj.AddComponent<Button>();
 
             theButton.onClick.AddListener(delegate ()
