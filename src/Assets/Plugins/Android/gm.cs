@@ -29,7 +29,7 @@ namespace bradaTia
         public static string gmst_getThePath(GameObject theGameObject)
         {
 
-            string resultPath = gmst_getThePath_temp(theGameObject, theGameObject.name);
+            string resultPath = gmst_addParentsToPath(theGameObject, theGameObject.name);
             Text resultText = theGameObject.GetComponent<Text>();
             if (resultText != null)
             {
@@ -39,13 +39,13 @@ namespace bradaTia
             return resultPath;
         }
 
-        static string gmst_getThePath_temp(GameObject theGameObject, string returnPath)
+        static string gmst_addParentsToPath(GameObject theGameObject, string returnPath)
         {
-            Transform theFatherObj = theGameObject.transform.parent;
-            if (theFatherObj != null)
+            Transform parent = theGameObject.transform.parent;
+            if (parent != null)
             {
-                returnPath = theFatherObj.name + "/" + returnPath;
-                returnPath = gmst_getThePath_temp(theFatherObj.gameObject, returnPath);
+                returnPath = parent.name + "/" + returnPath;
+                returnPath = gmst_addParentsToPath(parent.gameObject, returnPath);
             }
             return returnPath;
         }
@@ -54,18 +54,18 @@ namespace bradaTia
         /// <summary>
         /// 按住X键时触发！例子→gm.gmst_keydownX(() => { gm.gmst_showAll(); });
         /// </summary>
-        public static void gmst_keydownX(gm_keydown_Action temp)
+        public static void gmst_keydownX(gm_keydown_Action action)
         {
             if (Input.GetKey(KeyCode.X))
             {
-                temp();
+                action();
             }
         }
 
         /// <summary>
         /// 每间隔10秒(time)响应一次按键D/P/S/…
         /// </summary>
-        public static void gmst_keydown(gm_keydown_Action temp)
+        public static void gmst_keydown(gm_keydown_Action action)
         {
             theConTime = theConTime - Time.deltaTime;
             if (theConTime < 0)
@@ -92,7 +92,7 @@ namespace bradaTia
                 if (Input.GetKey(KeyCode.X))
                 {
                     theConTime = 10f;
-                    temp();
+                    action();
 
                 }
             }
@@ -143,10 +143,10 @@ namespace bradaTia
 		public static void gmst_findTheGameObjMiLi(GameObject theGameObj, string theStringObj) {
 			if (theGameObj == null) {
 				Debug.Log ("findTheGameObjMiLi-->willFindThe-->" + theStringObj);	
-				GameObject jlMenuObj = GameObject.Find (theStringObj);
-				if (jlMenuObj != null) {
+				GameObject theGameObject = GameObject.Find (theStringObj);
+				if (theGameObject != null) {
 					Debug.Log ("findTheGameObjMiLi-->willFindThe-->success");
-					jlMenuObj.SetActive (false);
+					theGameObject.SetActive (false);
 				} else {
 					Debug.Log ("findTheGameObjMiLi-->fail-->no GameOBJ-->" + theStringObj);	
 				}
@@ -319,7 +319,7 @@ namespace bradaTia
             return obj;
         }
         
-        public GameObject gm_create_Button_exit2(string theName, Transform theParent, Vector3 theLocalPosition, string theUrl, Vector2 theAnchorMin, Vector2 theAnchorMax,gm_keydown_Action temp)
+        public GameObject gm_create_Button_exit2(string theName, Transform theParent, Vector3 theLocalPosition, string theUrl, Vector2 theAnchorMin, Vector2 theAnchorMax,gm_keydown_Action action)
         {
             GameObject obj = new GameObject(theName);
             obj.transform.parent = theParent; //是父脚本对应的物体
@@ -334,7 +334,7 @@ namespace bradaTia
 
             theButton.onClick.AddListener(delegate ()
             {
-                temp();
+                action();
             });
 
             sbMonoBehaviour.StartCoroutine(LoadTheImage(theUrl, obj));
