@@ -90,7 +90,7 @@ public class AnalyticsScript : MonoBehaviour
 
     void SendAnalytics()
     {
-        if ((int) (sessionTime*60*60) + startTimerValue/10000000 <= System.DateTime.Now.Ticks/10000000)
+        if ((int) (sessionTime*60*60) + startTimerValue/System.TimeSpan.TicksPerSecond <= System.DateTime.Now.Ticks/System.TimeSpan.TicksPerSecond)
         {
             float fpsAverage = fpsCount <= 0 ? 0 : fpsSummary / fpsCount;
 

@@ -227,7 +227,7 @@ public class AdScript : MonoBehaviour
         {
             if (rewardedStartTimer == 0)
             {
-                rewardedStartTimer = DateTime.Now.Ticks / 10000;
+                rewardedStartTimer = DateTime.Now.Ticks / TimeSpan.TicksPerMillisecond;
             }
 
             if (Managers.windowManager.windowAd.gameObject.activeSelf)
@@ -249,19 +249,19 @@ public class AdScript : MonoBehaviour
 
     public void CheckRewardedState()
     {
-        if (DateTime.Now.Ticks / 10000 >= rewardedStartTimer + rewardedInterval * 60 * 1000)
+        if (DateTime.Now.Ticks / TimeSpan.TicksPerMillisecond >= rewardedStartTimer + rewardedInterval * 60 * 1000)
         {
             rewardedEnable = true;
         }
         else
         {
-            long MsecondsLeft = DateTime.Now.Ticks / 10000 - rewardedStartTimer; // left time in ms 
+            long MsecondsLeft = DateTime.Now.Ticks / TimeSpan.TicksPerMillisecond - rewardedStartTimer; // left time in ms 
             MsecondsLeft = (rewardedInterval * 60 * 1000 - MsecondsLeft)/1000; // left time in sec
 
             if (MsecondsLeft < 0)
             {
-                rewardedStartTimer = DateTime.Now.Ticks / 10000;
-                MsecondsLeft = DateTime.Now.Ticks / 10000 - rewardedStartTimer; // left time in ms 
+                rewardedStartTimer = DateTime.Now.Ticks / TimeSpan.TicksPerMillisecond;
+                MsecondsLeft = DateTime.Now.Ticks / TimeSpan.TicksPerMillisecond - rewardedStartTimer; // left time in ms 
                 MsecondsLeft = (rewardedInterval * 60 * 1000 - MsecondsLeft)/1000; // left time in sec
             }
 
