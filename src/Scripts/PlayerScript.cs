@@ -657,7 +657,7 @@ public class PlayerScript : MonoBehaviour
         {
             for (int i = 0; i < Managers.playerManager.freezeStats.freezeTextureEnableValues.Length; i++)
             {
-                float curValue = (1 - ((float)Managers.playerManager.freezeStats.curFreeze / (float)Managers.playerManager.freezeStats.maxFreeze));
+                float curValue = (1 - (Managers.playerManager.freezeStats.curFreeze / Managers.playerManager.freezeStats.maxFreeze));
                 if ((curValue >= Managers.playerManager.freezeStats.freezeTextureEnableValues[i]) && (i == Managers.playerManager.freezeStats.freezeTextureEnableValues.Length - 1 || curValue < Managers.playerManager.freezeStats.freezeTextureEnableValues[i + 1]))
                 {
                     if (i == Managers.playerManager.freezeStats.curFreezeTextureIndex)

@@ -87,7 +87,7 @@ public class ChildScript : MonoBehaviour
                 yield break;
             }
             _navAgent.speed = Mathf.Lerp(idleSpeed, 1f, _navAgent.stoppingDistance / _navAgent.remainingDistance);
-            currentScale = 1f - (Managers.childManager.curScale - Managers.childManager.startStageScale[(int)(Managers.childManager.childStage - 1)]);
+            currentScale = 1f - (Managers.childManager.curScale - Managers.childManager.startStageScale[Managers.childManager.childStage - 1]);
             _animator.SetFloat("speed", Mathf.Abs(_navAgent.velocity.magnitude / idleSpeed * Mathf.Clamp(currentScale, 0f, 1f)));
             if (elapsedTime >= (maxWaitTime + randomWaitTime) && _navAgent.remainingDistance <= _navAgent.stoppingDistance + 0.1f)
             {
@@ -145,7 +145,7 @@ public class ChildScript : MonoBehaviour
                 else
                 {
                     _navAgent.speed = Mathf.Lerp(followSpeed, 0f, _navAgent.stoppingDistance / _navAgent.remainingDistance);
-                    currentScale = 1f - (Managers.childManager.curScale - Managers.childManager.startStageScale[(int)(Managers.childManager.childStage - 1)]);
+                    currentScale = 1f - (Managers.childManager.curScale - Managers.childManager.startStageScale[Managers.childManager.childStage - 1]);
                     _animator.SetFloat("speed", Mathf.Abs(_navAgent.velocity.magnitude / followSpeed * Mathf.Clamp(currentScale, 0f, 1f)));
                 }
             }
@@ -196,7 +196,7 @@ public class ChildScript : MonoBehaviour
             else
             {
                 _navAgent.speed = Mathf.Lerp(followSpeed, 0f, _navAgent.stoppingDistance / _navAgent.remainingDistance);
-                float currentScale = 1f - (Managers.childManager.curScale - Managers.childManager.startStageScale[(int)(Managers.childManager.childStage - 1)]);
+                float currentScale = 1f - (Managers.childManager.curScale - Managers.childManager.startStageScale[Managers.childManager.childStage - 1]);
                 _animator.SetFloat("speed", Mathf.Abs(_navAgent.velocity.magnitude / followSpeed * Mathf.Clamp(currentScale, 0f, 1f)));
             }
             if (attackCooldown < attackInterval)
@@ -398,7 +398,7 @@ public class ChildScript : MonoBehaviour
                         yield break;
                     }
                     _navAgent.speed = Mathf.Lerp(followSpeed, 0f, _navAgent.stoppingDistance / _navAgent.remainingDistance);
-                    float currentScale = 1f - (Managers.childManager.curScale - Managers.childManager.startStageScale[(int)(Managers.childManager.childStage - 1)]);
+                    float currentScale = 1f - (Managers.childManager.curScale - Managers.childManager.startStageScale[Managers.childManager.childStage - 1]);
                     _animator.SetFloat("speed", Mathf.Abs(_navAgent.velocity.magnitude / followSpeed * Mathf.Clamp(currentScale, 0f, 1f)));
                     yield return new WaitForSeconds(0.1f);
                 }
