@@ -124,8 +124,7 @@ public class ChildScript : MonoBehaviour
         float currentScale;
         while (Managers.childManager.state == ChildState.FOLLOWING)
         {
-            Vector3 velocity = _navAgent.velocity;
-            if (velocity.magnitude == 0f)
+            if (_navAgent.velocity.magnitude == 0f)
             {
                 _navAgent.speed = 0f;
                 _animator.SetFloat("speed", 0f);
@@ -361,7 +360,7 @@ public class ChildScript : MonoBehaviour
         }
         while (dimeension < desiredScale)
         {
-            dimeension = Mathf.Clamp((dimeension + lossPerStep), 0f + 0.05f, desiredScale);
+            dimeension = Mathf.Clamp((dimeension + lossPerStep), 0.05f, desiredScale);
             transform.localScale = Vector3.one * dimeension;
             yield return new WaitForSeconds(0.01f);
         }
