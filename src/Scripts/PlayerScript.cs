@@ -490,7 +490,7 @@ public class PlayerScript : MonoBehaviour
             }
             else if (!Managers.playerManager.insideHouse)
             {
-                if (Managers.windowManager.levelName.Equals(Managers.seasonManager.seasonScenes[1]))
+                if (Managers.windowManager.levelName.Equals(Managers.seasonManager.seasonScenes[(int)SeasonManager.Season.WINTER]))
                 {
                     if(Managers.playerManager.freezeResist == 0)
                     {
@@ -695,7 +695,7 @@ public class PlayerScript : MonoBehaviour
     {
         while (true)
         {
-            if(Managers.windowManager.levelName == Managers.seasonManager.seasonScenes[1])
+            if(Managers.windowManager.levelName == Managers.seasonManager.seasonScenes[(int)SeasonManager.Season.WINTER])
             {
                 UpdateFreezeTexture();
             }
@@ -832,7 +832,7 @@ public class PlayerScript : MonoBehaviour
             Managers.playerManager.thirsty = false;
             Managers.windowManager.specialButton.SetActive(false);
             Managers.questManager.questSpawner.SendQuestEvent(QuestEvent.FOOD_EATED, 0, 0);
-            if(Managers.windowManager.levelName == Managers.seasonManager.seasonScenes[1])
+            if(Managers.windowManager.levelName == Managers.seasonManager.seasonScenes[(int)SeasonManager.Season.WINTER])
             {
                 Managers.playerManager.freezeStats.curFreeze = Mathf.Clamp(Managers.playerManager.freezeStats.curFreeze + Managers.playerManager.freezeStats.freezeForDrink, 0, Managers.playerManager.freezeStats.maxFreeze);
             }
@@ -853,7 +853,7 @@ public class PlayerScript : MonoBehaviour
             diggingParticle.Play();
             Managers.windowManager.specialButton.SetActive(false);
             Managers.playerManager.achieveScript.EventAction(AchievementsEvent.DIGGED, null, null);
-            if (Managers.windowManager.levelName == Managers.seasonManager.seasonScenes[1])
+            if (Managers.windowManager.levelName == Managers.seasonManager.seasonScenes[(int)SeasonManager.Season.WINTER])
             {
                 Managers.playerManager.freezeStats.curFreeze = Mathf.Clamp(Managers.playerManager.freezeStats.curFreeze + Managers.playerManager.freezeStats.freezeForDigging, 0, Managers.playerManager.freezeStats.maxFreeze);
             }

@@ -273,7 +273,7 @@ public class House : MonoBehaviour
             wifeObj.SetActive(false);
         }
 
-        if (Managers.windowManager.levelName == Managers.seasonManager.seasonScenes[1] && Managers.childManager.childStage != 0 && Managers.playerManager.familyHouseId == houseId)
+        if (Managers.windowManager.levelName == Managers.seasonManager.seasonScenes[(int)SeasonManager.Season.WINTER] && Managers.childManager.childStage != 0 && Managers.playerManager.familyHouseId == houseId)
         {
             kidObj.SetActive(true);
         }
@@ -284,7 +284,7 @@ public class House : MonoBehaviour
 
         if (Managers.playerManager.familyHouseId == houseId || Managers.childManager.state == ChildScript.ChildState.BACK_SITTING)
         {
-            if (Managers.childManager.childStage != 0 && Managers.windowManager.levelName != Managers.seasonManager.seasonScenes[1])
+            if (Managers.childManager.childStage != 0 && Managers.windowManager.levelName != Managers.seasonManager.seasonScenes[(int)SeasonManager.Season.WINTER])
             {
                 if (Managers.playerManager.insideHouse)
                 {
