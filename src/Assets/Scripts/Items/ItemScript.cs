@@ -95,7 +95,7 @@ public class ItemScript : MonoBehaviour, IPickeable {
         while (state == ItemState.DISABLED) {
             float distToPlayer = Vector3.Distance(spawnCenter, Managers.playerManager.playerScript.transform.position);
             if (distToPlayer < Managers.playerManager.itemSpawnRadius) {
-                bool ifExistenceChance = Random.Range(0f, 1f) < (spawnChance + ((int)itemId >= 10 ? Managers.playerManager.branchChanceInc : Managers.playerManager.foodChanceInc));
+                bool ifExistenceChance = Random.Range(0f, 1f) < (spawnChance + (itemId >= ItemResource.BAD_FOOD ? Managers.playerManager.branchChanceInc : Managers.playerManager.foodChanceInc));
                 if (isFood && Managers.windowManager.levelName == Managers.seasonManager.seasonScenes[(int)SeasonManager.Season.WINTER]) {
                     if (!isExisted) {
                         break;

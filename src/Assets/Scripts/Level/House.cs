@@ -55,7 +55,7 @@ public class House : MonoBehaviour
         { 
             if (item.isFood)
             {
-                if ((int)item.itemId < 10)
+                if (item.itemId < ItemScript.ItemResource.BAD_FOOD)
                 {
                     Managers.soundManager.PlayAudioClip(SoundIndex.COLLECT_SINGLE);
                     curFood += item.points + Managers.playerManager.foodStoreQualityInc;
