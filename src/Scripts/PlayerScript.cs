@@ -297,7 +297,7 @@ public class PlayerScript : MonoBehaviour
     {
         if (!Managers.playerManager.actionPause && Managers.playerManager.playerMove.hitGround)
         {
-            int CachedIndex = -1;
+            int eatenIndex = -1;
             for (int i = 0; i < foods.Count; i++)
             {
                 ItemScript _itemScript = foods[i].GetComponent<ItemScript>();
@@ -353,7 +353,7 @@ public class PlayerScript : MonoBehaviour
                         Managers.playerManager.ExpGain(Managers.playerManager.expForEat);
                         Managers.windowManager.windowGame.EXPBarUpdate();
 
-                        CachedIndex = i;
+                        eatenIndex = i;
                         if (picked)
                         {
                             pickedItem.Respawn(false);
@@ -364,13 +364,13 @@ public class PlayerScript : MonoBehaviour
                     }
                 }
             }
-            if(CachedIndex != -1)
+            if(eatenIndex != -1)
             {
-                if(items.Contains(foods[CachedIndex]))
+                if(items.Contains(foods[eatenIndex]))
                 {
-                    items.Remove(foods[CachedIndex]);
+                    items.Remove(foods[eatenIndex]);
                 }
-                foods.RemoveAt(CachedIndex);
+                foods.RemoveAt(eatenIndex);
             }
             else
             {
