@@ -21,11 +21,11 @@ public class RotationCorrector : MonoBehaviour {
 
 	public void Correction() {
 		calcNormal = Vector3.zero;
-		bool foundBool = false;
-		RaycastHit[] hits2 = Physics.RaycastAll(center.position, -transform.up, 2);
-		for(int j = 0; j < hits2.Length; j++){
-			if(hits2[j].transform.gameObject.layer == 8 || hits2[j].transform.gameObject.layer == 14){
-				foundBool = true;
+		bool groundFound = false;
+		RaycastHit[] downHits = Physics.RaycastAll(center.position, -transform.up, 2);
+		for(int j = 0; j < downHits.Length; j++){
+			if(downHits[j].transform.gameObject.layer == 8 || downHits[j].transform.gameObject.layer == 14){
+				groundFound = true;
 				break;
 			}
 		}
@@ -40,7 +40,7 @@ public class RotationCorrector : MonoBehaviour {
 				}
 			}
 		}
-		if(calcNormal == Vector3.zero && !foundBool){
+		if(calcNormal == Vector3.zero && !groundFound){
 			calcNormal = Vector3.up;
 		}
 		float startAngle = Vector3.Angle(calcNormal, transform.up);
