@@ -297,7 +297,7 @@ public class PlayerScript : MonoBehaviour
     {
         if (!Managers.playerManager.actionPause && Managers.playerManager.playerMove.hitGround)
         {
-            int CachedIndex = -1;
+            int eatenIndex = -1;
             for (int i = 0; i < foods.Count; i++)
             {
                 ItemScript _itemScript = foods[i].GetComponent<ItemScript>();
@@ -353,7 +353,7 @@ public class PlayerScript : MonoBehaviour
                         Managers.playerManager.ExpGain(Managers.playerManager.expForEat);
                         Managers.windowManager.windowGame.EXPBarUpdate();
 
-                        CachedIndex = i;
+                        eatenIndex = i;
                         if (picked)
                         {
                             pickedItem.Respawn(false);
@@ -364,13 +364,13 @@ public class PlayerScript : MonoBehaviour
                     }
                 }
             }
-            if(CachedIndex != -1)
+            if(eatenIndex != -1)
             {
-                if(items.Contains(foods[CachedIndex]))
+                if(items.Contains(foods[eatenIndex]))
                 {
-                    items.Remove(foods[CachedIndex]);
+                    items.Remove(foods[eatenIndex]);
                 }
-                foods.RemoveAt(CachedIndex);
+                foods.RemoveAt(eatenIndex);
             }
             else
             {
@@ -490,7 +490,7 @@ public class PlayerScript : MonoBehaviour
             }
             else if (!Managers.playerManager.insideHouse)
             {
-                if (Managers.windowManager.levelName.Equals(Managers.seasonManager.seasonScenes[1]))
+                if (Managers.windowManager.levelName.Equals(Managers.seasonManager.seasonScenes[(int)SeasonManager.Season.WINTER]))
                 {
                     if(Managers.playerManager.freezeResist == 0)
                     {
@@ -657,7 +657,7 @@ public class PlayerScript : MonoBehaviour
         {
             for (int i = 0; i < Managers.playerManager.freezeStats.freezeTextureEnableValues.Length; i++)
             {
-                float curValue = (1 - ((float)Managers.playerManager.freezeStats.curFreeze / (float)Managers.playerManager.freezeStats.maxFreeze));
+                float curValue = (1 - (Managers.playerManager.freezeStats.curFreeze / Managers.playerManager.freezeStats.maxFreeze));
                 if ((curValue >= Managers.playerManager.freezeStats.freezeTextureEnableValues[i]) && (i == Managers.playerManager.freezeStats.freezeTextureEnableValues.Length - 1 || curValue < Managers.playerManager.freezeStats.freezeTextureEnableValues[i + 1]))
                 {
                     if (i == Managers.playerManager.freezeStats.curFreezeTextureIndex)
@@ -695,7 +695,7 @@ public class PlayerScript : MonoBehaviour
     {
         while (true)
         {
-            if(Managers.windowManager.levelName == Managers.seasonManager.seasonScenes[1])
+            if(Managers.windowManager.levelName == Managers.seasonManager.seasonScenes[(int)SeasonManager.Season.WINTER])
             {
                 UpdateFreezeTexture();
             }
@@ -832,7 +832,7 @@ public class PlayerScript : MonoBehaviour
             Managers.playerManager.thirsty = false;
             Managers.windowManager.specialButton.SetActive(false);
             Managers.questManager.questSpawner.SendQuestEvent(QuestEvent.FOOD_EATED, 0, 0);
-            if(Managers.windowManager.levelName == Managers.seasonManager.seasonScenes[1])
+            if(Managers.windowManager.levelName == Managers.seasonManager.seasonScenes[(int)SeasonManager.Season.WINTER])
             {
                 Managers.playerManager.freezeStats.curFreeze = Mathf.Clamp(Managers.playerManager.freezeStats.curFreeze + Managers.playerManager.freezeStats.freezeForDrink, 0, Managers.playerManager.freezeStats.maxFreeze);
             }
@@ -853,7 +853,7 @@ public class PlayerScript : MonoBehaviour
             diggingParticle.Play();
             Managers.windowManager.specialButton.SetActive(false);
             Managers.playerManager.achieveScript.EventAction(AchievementsEvent.DIGGED, null, null);
-            if (Managers.windowManager.levelName == Managers.seasonManager.seasonScenes[1])
+            if (Managers.windowManager.levelName == Managers.seasonManager.seasonScenes[(int)SeasonManager.Season.WINTER])
             {
                 Managers.playerManager.freezeStats.curFreeze = Mathf.Clamp(Managers.playerManager.freezeStats.curFreeze + Managers.playerManager.freezeStats.freezeForDigging, 0, Managers.playerManager.freezeStats.maxFreeze);
             }

@@ -87,7 +87,7 @@ public class ChildScript : MonoBehaviour
                 yield break;
             }
             _navAgent.speed = Mathf.Lerp(idleSpeed, 1f, _navAgent.stoppingDistance / _navAgent.remainingDistance);
-            currentScale = 1f - (Managers.childManager.curScale - Managers.childManager.startStageScale[(int)(Managers.childManager.childStage - 1)]);
+            currentScale = 1f - (Managers.childManager.curScale - Managers.childManager.startStageScale[Managers.childManager.childStage - 1]);
             _animator.SetFloat("speed", Mathf.Abs(_navAgent.velocity.magnitude / idleSpeed * Mathf.Clamp(currentScale, 0f, 1f)));
             if (elapsedTime >= (maxWaitTime + randomWaitTime) && _navAgent.remainingDistance <= _navAgent.stoppingDistance + 0.1f)
             {
@@ -124,8 +124,7 @@ public class ChildScript : MonoBehaviour
         float currentScale;
         while (Managers.childManager.state == ChildState.FOLLOWING)
         {
-            Vector3 velocity = _navAgent.velocity;
-            if (velocity.magnitude == 0f)
+            if (_navAgent.velocity.magnitude == 0f)
             {
                 _navAgent.speed = 0f;
                 _animator.SetFloat("speed", 0f);
@@ -145,7 +144,7 @@ public class ChildScript : MonoBehaviour
                 else
                 {
                     _navAgent.speed = Mathf.Lerp(followSpeed, 0f, _navAgent.stoppingDistance / _navAgent.remainingDistance);
-                    currentScale = 1f - (Managers.childManager.curScale - Managers.childManager.startStageScale[(int)(Managers.childManager.childStage - 1)]);
+                    currentScale = 1f - (Managers.childManager.curScale - Managers.childManager.startStageScale[Managers.childManager.childStage - 1]);
                     _animator.SetFloat("speed", Mathf.Abs(_navAgent.velocity.magnitude / followSpeed * Mathf.Clamp(currentScale, 0f, 1f)));
                 }
             }
@@ -196,7 +195,7 @@ public class ChildScript : MonoBehaviour
             else
             {
                 _navAgent.speed = Mathf.Lerp(followSpeed, 0f, _navAgent.stoppingDistance / _navAgent.remainingDistance);
-                float currentScale = 1f - (Managers.childManager.curScale - Managers.childManager.startStageScale[(int)(Managers.childManager.childStage - 1)]);
+                float currentScale = 1f - (Managers.childManager.curScale - Managers.childManager.startStageScale[Managers.childManager.childStage - 1]);
                 _animator.SetFloat("speed", Mathf.Abs(_navAgent.velocity.magnitude / followSpeed * Mathf.Clamp(currentScale, 0f, 1f)));
             }
             if (attackCooldown < attackInterval)
@@ -361,7 +360,7 @@ public class ChildScript : MonoBehaviour
         }
         while (dimeension < desiredScale)
         {
-            dimeension = Mathf.Clamp((dimeension + lossPerStep), 0f + 0.05f, desiredScale);
+            dimeension = Mathf.Clamp((dimeension + lossPerStep), 0.05f, desiredScale);
             transform.localScale = Vector3.one * dimeension;
             yield return new WaitForSeconds(0.01f);
         }
@@ -398,7 +397,7 @@ public class ChildScript : MonoBehaviour
                         yield break;
                     }
                     _navAgent.speed = Mathf.Lerp(followSpeed, 0f, _navAgent.stoppingDistance / _navAgent.remainingDistance);
-                    float currentScale = 1f - (Managers.childManager.curScale - Managers.childManager.startStageScale[(int)(Managers.childManager.childStage - 1)]);
+                    float currentScale = 1f - (Managers.childManager.curScale - Managers.childManager.startStageScale[Managers.childManager.childStage - 1]);
                     _animator.SetFloat("speed", Mathf.Abs(_navAgent.velocity.magnitude / followSpeed * Mathf.Clamp(currentScale, 0f, 1f)));
                     yield return new WaitForSeconds(0.1f);
                 }
